@@ -1,0 +1,8 @@
+namespace Calririx.Common
+{
+    public enum AccelerationUnit
+    {
+        MetersPerSecond2,
+        KilemetersPerHour2
+    }
+}

@@ -1,0 +1,8 @@
+namespace Calririx.Common
+{
+    public enum AsyncProcessingMode
+    {
+        Thread,
+        ThreadPool,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Calririx.Common
+{
+    public enum MeasurmentSystem
+    {
+        Metric,
+        USMeasurmentSystem,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calririx.Common
+{
+    public enum SlopeUnit
+    {
+        Degree,
+        Percentage,
+        PerMille,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calririx.Common.ValueTypes
+{
+    public interface IPhysicalQuantity
+    {
+        double GetValue();
+    }
+}

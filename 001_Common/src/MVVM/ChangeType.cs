@@ -1,0 +1,10 @@
+namespace Calririx.MVVM
+{
+	public enum ChangeType
+	{
+		ChildAdded,
+		ChildRemoved,
+		PropertyChanged,
+		Reset,
+	}
+}

@@ -1,0 +1,28 @@
+using System.Windows.Media;
+
+namespace Calririx.GpxExplorer {
+    public static class AutoColorSelector {
+        private static Color[] colors = new Color[] {
+            Colors.Crimson,
+            Colors.RoyalBlue,
+            Colors.YellowGreen,
+            Colors.Violet,
+            Colors.Gray,
+            Colors.Aqua,
+            Colors.RosyBrown,
+            Colors.OliveDrab,
+            Colors.Tomato,
+            Colors.SlateGray
+        };
+
+        private static int i = 0;
+
+        public static Color GetNextColor() {
+            i++;
+            
+            if(i >= colors.Length)
+                i = 0;
+            return colors[i];
+        }
+    }
+}

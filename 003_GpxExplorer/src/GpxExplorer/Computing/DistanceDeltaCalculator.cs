@@ -1,0 +1,16 @@
+using System;
+using Calririx.Common;
+using Calririx.GpxExplorer.ViewModel;
+
+namespace Calririx.GpxExplorer.Computing {
+    public class DistanceDeltaCalculator {
+        public static void Calculate(ITrackPoint last, bool isLastInSegment, ITrackPoint point) {
+            if(last != null) {
+                point.DistanceDeltaJoined = (Distance)(point.DistanceJoined.Value - last.DistanceJoined.Value);
+            }else {
+                point.HasDurationDelta = false;
+                point.DurationDeltaJoined = TrackPointAttributeValue<TimeSpan>.CreateUnset();
+            }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Windows;
+using Microsoft.Windows.Controls.Ribbon;
+
+namespace Calririx.GpxExplorer
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : RibbonWindow
+    {
+        private App application;
+        public App Application
+        {
+            get { return this.application; }
+        }
+
+        public MainWindow()
+        {
+            this.application = System.Windows.Application.Current as App;
+
+            this.InitializeComponent();
+            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+        }
+
+        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            this.application.MainWindowLoaded();
+        }
+    }
+}

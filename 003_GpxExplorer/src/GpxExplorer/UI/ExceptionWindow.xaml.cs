@@ -1,0 +1,37 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+
+namespace Calririx.GpxExplorer.UI
+{
+    /// <summary>
+    /// Interaction logic for ExceptionWindow.xaml
+    /// </summary>
+    public partial class ExceptionWindow : Window
+    {
+        private DispatcherUnhandledExceptionEventArgs e;
+        
+        public ExceptionWindow(DispatcherUnhandledExceptionEventArgs e)
+        {
+            InitializeComponent();
+            this.e = e;
+            objectPresenter.Object = e;
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            if (this.e.Exception == null)
+            {
+                Clipboard.SetText("null");
+                return;
+            }
+            Clipboard.SetText(this.e.Exception.ToString());
+        }
+
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+    }
+}

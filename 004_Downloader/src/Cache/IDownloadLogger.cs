@@ -1,0 +1,9 @@
+using System;
+namespace Calririx.Maps
+{
+    public interface IDownloadLogger
+    {
+        void LogDownload(Uri uri, long bytesCount, TimeSpan time);
+        void LogDownloadCompleted(string domain, bool success);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Calririx.Maps
+{
+    public enum NetworkMode
+    {
+        Online, Offline, DataSaving
+    }
+}
