@@ -193,6 +193,6 @@ namespace Calririx.Maps
         private Downloader.Downloader downloader;
         private WebMapSource source;
         private RamCache ramCache = new RamCache(1000);
-        private Common.AsyncProcessing<object> asyncProcessing = new Common.AsyncProcessing<object>(Common.AsyncProcessingMode.OneProcess);
+        private Common.AsyncProcessing<object> asyncProcessing = new Common.AsyncProcessing<object>(Common.AsyncProcessingMode.SingleThread);
     }
 }

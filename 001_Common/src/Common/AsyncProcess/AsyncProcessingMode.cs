@@ -2,7 +2,7 @@ namespace Calririx.Common
 {
     public enum AsyncProcessingMode
     {
-        Thread,
+        SingleThread,
         ThreadPool,
     }
 }

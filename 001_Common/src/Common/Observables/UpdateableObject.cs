@@ -3,7 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 
-namespace Calririx.MVVM
+namespace Calririx.Common
 {
     public abstract class UpdateableObject : DependencyObject
     {

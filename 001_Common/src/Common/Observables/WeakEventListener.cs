@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 
-namespace Calririx.MVVM
+namespace Calririx.Common
 {
     public class WeakEventListener : IWeakEventListener
     {

@@ -91,7 +91,7 @@ namespace Calririx.MVVM
         public ChangedEventArgs(object sender, ChangeType type, object child)
             : this(sender, type)
         {
-            if (type != ChangeType.Inserted &&
+            if (type != ChangeType.ChildAdded &&
                 type != ChangeType.ChildRemoved)
                 return;
 
