@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Calririx.Common.StatisticsProvider;
 
 namespace Calririx.CoordinateSystem2D
 {

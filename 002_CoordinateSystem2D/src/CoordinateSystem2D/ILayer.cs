@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
+using Calririx.CoordinateSystem2D.Layers;
 
 namespace Calririx.CoordinateSystem2D
 {

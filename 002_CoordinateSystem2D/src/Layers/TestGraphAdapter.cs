@@ -17,7 +17,7 @@ namespace Calririx.CoordinateSystem2D.Layers
                         DataObject = i
                 });
             }
-            context.AddDataSerie("1", "1", points, new GraphDataInfo(0, 100), new GraphStyle {
+            context.AddDataSerie("1", "1", points, new GraphDataInfo(0, 100, null), new GraphStyle {
                  Thickness = 1,
                  HighColor = Colors.Red,
                  LowColor = Colors.Blue,

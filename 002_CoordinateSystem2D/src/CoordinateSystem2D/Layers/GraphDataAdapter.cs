@@ -1,8 +1,6 @@
-using Calririx.CoordinateSystem2D.Layers.GraphDataAdaptersHelpers;
 using Calririx.Common;
 using System.Windows;
 using System.Collections.Generic;
-using Calririx.Common.StatisticsProvider;
 using System.Windows.Media.Media3D;
 using Calririx.Common.Extensions;
 

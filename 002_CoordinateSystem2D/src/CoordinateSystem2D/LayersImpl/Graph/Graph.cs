@@ -7,7 +7,6 @@ using Calririx.CoordinateSystem2D.Layers;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
 using System.Windows.Media.Animation;
-using Calririx.Common.Simplification;
 using System.Windows.Media.Effects;
 using Calririx.Common.Extensions;
 
