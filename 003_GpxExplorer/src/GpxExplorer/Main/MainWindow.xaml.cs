@@ -1,5 +1,5 @@
 using System.Windows;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 
 namespace Calririx.GpxExplorer
 {
