@@ -93,6 +93,8 @@ namespace Calririx.Maps.Downloader
                     {
                         queue.Remove(node);
                         count--;
+                        if (onlyFirst)
+                            return;
                     }
                     node = next;
                 }

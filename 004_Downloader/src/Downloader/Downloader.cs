@@ -175,11 +175,9 @@ namespace Calririx.Maps.Downloader
         {
             
             foreach (var task in tasks)
-            {
                 task.Updater.updateReceivedBytes(task.Task.ReceivedBytes + length);
-                if(logger != null)
-                    logger.LogDownload(task.Task.Uri, length, timeSpan);
-            }
+            if(logger != null)
+                logger.LogDownload(tasks.First().Task.Uri, length, timeSpan);
         }
 
         private void Wait(TimeSpan restriction)

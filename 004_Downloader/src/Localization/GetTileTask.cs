@@ -32,6 +32,8 @@ namespace Calririx.Maps
             {
                 downloadTask = value;
                 downloadTask.Completed += downloadTask_Completed;
+                if (downloadTask.IsCompleted)
+                    downloadTask_Completed(downloadTask, EventArgs.Empty);
 
                 if (isCancelled)
                     CancelDownload();
@@ -131,6 +133,8 @@ namespace Calririx.Maps
         private void downloadTask_Completed(object sender, EventArgs e)
         {
             downloadTask.Completed -= downloadTask_Completed;
+            if (Interlocked.Exchange(ref downloadHandled, 1) == 1)
+                return;
 
             if (downloadTask.Exception != null)
             {
@@ -172,6 +176,7 @@ namespace Calririx.Maps
         private BitmapImage image;
         private bool isCompleted;
         private bool isCancelled;
+        private int downloadHandled;
         private GetTileSource source;
         private SynchronizationContext syncContext;
     }

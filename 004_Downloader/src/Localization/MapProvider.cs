@@ -119,12 +119,12 @@ namespace Calririx.Maps
                 }
                 else if (mode != NetworkMode.Offline)
                 {
+                    result.Completed += new EventHandler(result_Completed);
+
                     var task = downloader.Download(this.source.GetTileUrl(tile), priority);
 
                     updater.updateSource(GetTileSource.Network);
                     updater.updateDonwloadTask(task);
-
-                    result.Completed += new EventHandler(result_Completed);
                 }
                 else
                 {

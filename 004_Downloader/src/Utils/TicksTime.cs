@@ -73,7 +73,7 @@ namespace Calririx.Maps
 
         public static TimeSpan operator - (TicksTime t1, TicksTime t2)
         {
-            return TimeSpan.FromMilliseconds(t2.Ticks - t1.Ticks);
+            return TimeSpan.FromMilliseconds(t1.Ticks - t2.Ticks);
         }
 
         public override bool Equals(object obj)
