@@ -1,0 +1,152 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Calririx.Maps.Downloader;
+using Xunit;
+
+namespace Calririx.Maps.Tests
+{
+    /// <summary>
+    /// Tiles served by an HttpListener on 127.0.0.1 that the test starts.
+    /// </summary>
+    public class DownloaderTests : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        readonly string baseUrl;
+
+        public DownloaderTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            baseUrl = "http://127.0.0.1:" + port + "/";
+            listener.Prefixes.Add(baseUrl);
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        void Serve()
+        {
+            try
+            {
+                while (listener.IsListening)
+                {
+                    var context = listener.GetContext();
+                    string path = context.Request.Url.AbsolutePath;
+                    if (path.StartsWith("/tiles/"))
+                    {
+                        byte[] data = Encoding.ASCII.GetBytes(new string('t', 10000) + path);
+                        context.Response.ContentLength64 = data.Length;
+                        context.Response.OutputStream.Write(data, 0, data.Length);
+                    }
+                    else
+                        context.Response.StatusCode = 404;
+                    context.Response.Close();
+                }
+            }
+            catch (Exception) { }
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+        }
+
+        static Downloader.Downloader CreateDownloader(IDownloadLogger logger)
+        {
+            return new Downloader.Downloader(new DownloadScheduler(new TestOverloadProtection(), new MultiTimer()), logger);
+        }
+
+        static void Wait(params DownloadTask[] tasks)
+        {
+            var deadline = DateTime.Now.AddSeconds(20);
+            while (tasks.Any(t => !t.IsCompleted) && DateTime.Now < deadline)
+                Thread.Sleep(10);
+        }
+
+        [Fact]
+        public void DownloadsTilesAndCountsThemPerHost()
+        {
+            var logger = new UsageLogger();
+            var downloader = CreateDownloader(logger);
+            int completedEvents = 0;
+            downloader.DownloadCompleted += (s, e) => Interlocked.Increment(ref completedEvents);
+
+            var a = downloader.Download(new Uri(baseUrl + "tiles/1/0/0.png"), DownloadTaskPriority.Normal);
+            var b = downloader.Download(new Uri(baseUrl + "tiles/1/1/0.png"), DownloadTaskPriority.High);
+            Wait(a, b);
+
+            foreach (var task in new[] { a, b })
+            {
+                Assert.Equal(DownloadTaskState.Success, task.State);
+                Assert.Null(task.Exception);
+                Assert.Equal(new string('t', 10000) + task.Uri.AbsolutePath, Encoding.ASCII.GetString(task.Data));
+                Assert.Equal(task.Data.Length, task.TotalBytes);
+                Assert.Equal(task.Data.Length, task.ReceivedBytes);
+            }
+            Assert.Equal(2, completedEvents);
+            var host = logger.Hosts.Single();
+            Assert.Equal("127.0.0.1", host.Host);
+            Assert.Equal(2, host.Downloads);
+            Assert.Equal(0, host.Failures);
+            Assert.Equal(a.Data.Length + b.Data.Length, host.Bytes);
+        }
+
+        [Fact]
+        public void MissingTileFailsWithTheWebException()
+        {
+            var logger = new UsageLogger();
+            var downloader = CreateDownloader(logger);
+
+            var task = downloader.Download(new Uri(baseUrl + "missing/0/0/0.png"), DownloadTaskPriority.Normal);
+            Wait(task);
+
+            Assert.Equal(DownloadTaskState.Failed, task.State);
+            Assert.IsType<WebException>(task.Exception);
+            Assert.Empty(task.Data);
+            Assert.Equal(1, logger.Hosts.Single().Failures);
+            Assert.Equal(0, logger.Hosts.Single().Downloads);
+        }
+
+        [Fact]
+        public void BatchedTasksOfOneUrlAreCountedOnce()
+        {
+            var logger = new UsageLogger();
+            var scheduler = new DownloadScheduler(new TestOverloadProtection { NormalDeadTime = TimeSpan.FromMilliseconds(300) }, new MultiTimer());
+            var downloader = new Downloader.Downloader(scheduler, logger);
+            var uri = new Uri(baseUrl + "tiles/2/1/1.png");
+
+            var first = downloader.Download(uri, DownloadTaskPriority.Normal);
+            var second = downloader.Download(uri, DownloadTaskPriority.Normal);
+            Wait(first, second);
+
+            Assert.Equal(DownloadTaskState.Success, second.State);
+            Assert.Equal(first.Data, second.Data);
+            Assert.Equal(1, logger.Hosts.Single().Downloads);
+            Assert.Equal(first.Data.Length, logger.Hosts.Single().Bytes);
+        }
+    }
+
+    class TestOverloadProtection : IOverloadProtection
+    {
+        public TimeSpan NormalDeadTime { get; set; }
+
+        public TimeSpan GetRemainingTime(DownloadTaskPriority priority)
+        {
+            return priority == DownloadTaskPriority.Normal ? NormalDeadTime : TimeSpan.Zero;
+        }
+
+        public TimeSpan GetSpeedRestriction(long downloadedSize)
+        {
+            return TimeSpan.Zero;
+        }
+
+        public void Increment(DownloadTaskPriority priority)
+        {
+        }
+    }
+}
