@@ -61,11 +61,17 @@ namespace Calririx.Maps.Tests
             return new Downloader.Downloader(new DownloadScheduler(new TestOverloadProtection(), new MultiTimer()), logger);
         }
 
-        static void Wait(params DownloadTask[] tasks)
+        /// <summary>Waits for the tasks and for the logger, which hears of a batch after its tasks complete.</summary>
+        static void Wait(UsageLogger logger, int batches, params DownloadTask[] tasks)
         {
             var deadline = DateTime.Now.AddSeconds(20);
-            while (tasks.Any(t => !t.IsCompleted) && DateTime.Now < deadline)
+            while (DateTime.Now < deadline)
+            {
+                lock (logger.Hosts)
+                    if (tasks.All(t => t.IsCompleted) && logger.Hosts.Sum(h => h.Downloads + h.Failures) >= batches)
+                        return;
                 Thread.Sleep(10);
+            }
         }
 
         [Fact]
@@ -78,7 +84,7 @@ namespace Calririx.Maps.Tests
 
             var a = downloader.Download(new Uri(baseUrl + "tiles/1/0/0.png"), DownloadTaskPriority.Normal);
             var b = downloader.Download(new Uri(baseUrl + "tiles/1/1/0.png"), DownloadTaskPriority.High);
-            Wait(a, b);
+            Wait(logger, 2, a, b);
 
             foreach (var task in new[] { a, b })
             {
@@ -103,7 +109,7 @@ namespace Calririx.Maps.Tests
             var downloader = CreateDownloader(logger);
 
             var task = downloader.Download(new Uri(baseUrl + "missing/0/0/0.png"), DownloadTaskPriority.Normal);
-            Wait(task);
+            Wait(logger, 1, task);
 
             Assert.Equal(DownloadTaskState.Failed, task.State);
             Assert.IsType<WebException>(task.Exception);
@@ -122,7 +128,7 @@ namespace Calririx.Maps.Tests
 
             var first = downloader.Download(uri, DownloadTaskPriority.Normal);
             var second = downloader.Download(uri, DownloadTaskPriority.Normal);
-            Wait(first, second);
+            Wait(logger, 1, first, second);
 
             Assert.Equal(DownloadTaskState.Success, second.State);
             Assert.Equal(first.Data, second.Data);

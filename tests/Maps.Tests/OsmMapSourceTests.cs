@@ -23,7 +23,7 @@ namespace Calririx.Maps.Tests
             Assert.Equal(50.0755, back.LatTotalDegree, 9);
             Assert.Equal(14.4378, back.LonTotalDegree, 9);
             var zoom10 = source.ZoomLevels.Single(z => z.Num == 10);
-            Assert.Equal(MercatorProjection.WorldSize / 1024, zoom10.InternalTileSize.Width, 6);
+            Assert.Equal(1.0 / 1024, zoom10.InternalTileSize.Width, 12);
             Assert.Equal(19, source.ZoomLevels.Count());
         }
 

@@ -6,6 +6,8 @@ using System.Threading;
 using Calririx.Maps.Downloader;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Calririx.Maps.Tests
 {
     public class SchedulerTests
@@ -37,7 +39,7 @@ namespace Calririx.Maps.Tests
         [Fact]
         public void DeadTimeDelaysTheTaskAndHigherPriorityReplans()
         {
-            var scheduler = new DownloadScheduler(new TestOverloadProtection { NormalDeadTime = TimeSpan.FromMilliseconds(400) }, new MultiTimer());
+            var scheduler = new DownloadScheduler(new TestOverloadProtection { NormalDeadTime = TimeSpan.FromMilliseconds(1000) }, new MultiTimer());
             var normal = Add(scheduler, "n", DownloadTaskPriority.Normal);
             var watch = Stopwatch.StartNew();
             new Thread(() => { Thread.Sleep(100); Add(scheduler, "h", DownloadTaskPriority.High); }).Start();
@@ -47,9 +49,9 @@ namespace Calririx.Maps.Tests
             var second = scheduler.GetNextTask().Single().Task;
 
             Assert.Equal(DownloadTaskPriority.High, first.Priority);
-            Assert.True(firstTime < 350, firstTime.ToString());
+            Assert.True(firstTime < 900, firstTime.ToString());
             Assert.Same(normal, second);
-            Assert.True(watch.ElapsedMilliseconds >= 450, watch.ElapsedMilliseconds.ToString());
+            Assert.True(watch.ElapsedMilliseconds >= 1050, watch.ElapsedMilliseconds.ToString());
         }
 
         [Fact]

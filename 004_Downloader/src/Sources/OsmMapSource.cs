@@ -9,7 +9,7 @@ namespace Calririx.Maps.Sources
 {
     /// <summary>
     /// Webový zdroj map v dlaždicích OpenStreetMap: sférický Mercator, úrovně 0..maxZoom, 2^z × 2^z dlaždic na úrovni z.
-    /// Vnitřní souřadnice jsou metry Mercatorova zobrazení, Y roste k jihu (jako čísla řádků dlaždic).
+    /// Vnitřní souřadnice: svět je čtverec [0,1] × [0,1], Y roste k jihu (jako čísla řádků dlaždic).
     /// </summary>
     public class OsmMapSource : WebMapSource
     {
@@ -28,7 +28,7 @@ namespace Calririx.Maps.Sources
             get
             {
                 return Enumerable.Range(0, maxZoom + 1)
-                    .Select(z => new ZoomLevel(z, new Size(MercatorProjection.WorldSize / (1L << z), MercatorProjection.WorldSize / (1L << z))));
+                    .Select(z => new ZoomLevel(z, new Size(1.0 / (1L << z), 1.0 / (1L << z))));
             }
         }
 
@@ -39,9 +39,7 @@ namespace Calririx.Maps.Sources
         public override Point GetTileCoordinates(Point internalPoint, int zoomLevel)
         {
             double n = 1L << zoomLevel;
-            return new Point(
-                (internalPoint.X + MercatorProjection.WorldSize / 2) / MercatorProjection.WorldSize * n,
-                (internalPoint.Y + MercatorProjection.WorldSize / 2) / MercatorProjection.WorldSize * n);
+            return new Point(internalPoint.X * n, internalPoint.Y * n);
         }
 
         public override Uri GetTileUrl(TileId tile)
@@ -68,25 +66,22 @@ namespace Calririx.Maps.Sources
     }
 
     /// <summary>
-    /// Sférický Mercator (EPSG:3857) s osou Y obrácenou k jihu.
+    /// Sférický Mercator normovaný na čtverec světa [0,1] × [0,1]: X od 180° západně, Y od severního okraje k jihu.
     /// </summary>
     public class MercatorProjection : IMapProjection
     {
-        public const double EarthRadius = 6378137;
-        public const double WorldSize = 2 * Math.PI * EarthRadius;
-
         public Point ToInternal(GpsCoordinates gps)
         {
             double lat = gps.LatTotalDegree * Math.PI / 180;
             return new Point(
-                EarthRadius * gps.LonTotalDegree * Math.PI / 180,
-                -EarthRadius * Math.Log(Math.Tan(Math.PI / 4 + lat / 2)));
+                (gps.LonTotalDegree + 180) / 360,
+                (1 - Math.Log(Math.Tan(Math.PI / 4 + lat / 2)) / Math.PI) / 2);
         }
 
         public GpsCoordinates ToGpsCoordinates(Point internalCoordinates)
         {
-            double lat = 2 * Math.Atan(Math.Exp(-internalCoordinates.Y / EarthRadius)) - Math.PI / 2;
-            return new GpsCoordinates(lat * 180 / Math.PI, internalCoordinates.X / EarthRadius * 180 / Math.PI);
+            double lat = 2 * Math.Atan(Math.Exp((1 - 2 * internalCoordinates.Y) * Math.PI)) - Math.PI / 2;
+            return new GpsCoordinates(lat * 180 / Math.PI, internalCoordinates.X * 360 - 180);
         }
     }
 }
