@@ -90,9 +90,9 @@ namespace Calririx.GpxExplorer.Workspace
                 var pos = this.MapLayer.GetGpsCoordinates(e.Position);
                 string[] items = new string[] 
                 { 
-                    pos.ToString(CoordinationFormat.DegMinSec), 
-                    pos.ToString(CoordinationFormat.DegMin), 
-                    pos.ToString(CoordinationFormat.Decimal) 
+                    pos.ToString(CoordinationFormat.Seconds), 
+                    pos.ToString(CoordinationFormat.Minutes), 
+                    pos.ToString(CoordinationFormat.Degrees) 
                 };
 
                 foreach (string item in items)

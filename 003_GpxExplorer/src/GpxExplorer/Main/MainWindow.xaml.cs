@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Controls.Ribbon;
+using Calririx.GpxExplorer.Localization;
+using Calririx.GpxExplorer.UI;
 
 namespace Calririx.GpxExplorer
 {
@@ -25,6 +27,16 @@ namespace Calririx.GpxExplorer
         private void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
             this.application.MainWindowLoaded();
+        }
+
+        private void LocalizationTool_Click(object sender, RoutedEventArgs e)
+        {
+            new LocalizationTool().Show();
+        }
+
+        private void ManageMapSources_Click(object sender, RoutedEventArgs e)
+        {
+            new ManageMapSourcesWindow(this.application.Workspace.MapManager).ShowDialog();
         }
     }
 }

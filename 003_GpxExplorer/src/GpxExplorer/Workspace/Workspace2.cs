@@ -4,7 +4,6 @@ using System.Windows;
 using Calririx.Common;
 using Calririx.CoordinateSystem2D;
 using Calririx.CoordinateSystem2D.Layers;
-using Calririx.GpxExplorer.Geocaching;
 using Calririx.GpxExplorer.Localization;
 using Calririx.GpxExplorer.Properties;
 using Calririx.GpxExplorer.UI;

@@ -425,7 +425,7 @@ namespace Calririx.GpxExplorer.Workspace
             set
             {
                 searchPointStyle = value;
-                OnPropertyChanged("SearchResultPointStyle");
+                OnPropertyChanged("SearchPointStyle");
             }
         }
 
@@ -474,7 +474,7 @@ namespace Calririx.GpxExplorer.Workspace
             {
                 area.Area.View.SetCenter(boundingBox.Value.Min);
 
-                ZoomLevel? zoomLevel = map.ZoomLevels.First(l => true);
+                ZoomLevel? zoomLevel = map.ZoomLevels.Cast<ZoomLevel?>().FirstOrDefault();
                 if (zoomLevel.HasValue)
                     map.SetZoomLevel(zoomLevel.Value);
             }
@@ -631,7 +631,7 @@ namespace Calririx.GpxExplorer.Workspace
 
             if (clipboard)
             {
-                Clipboard.SetImage(target);
+                System.Windows.Clipboard.SetImage(target);
             }
             else
             {

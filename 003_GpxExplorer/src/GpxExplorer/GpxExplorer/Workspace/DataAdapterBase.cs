@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calririx.Maps.Layers;
 using Calririx.GpxExplorer.ViewModel;
-using Calririx.GpxExplorer.Editor;
 using Calririx.Maps;
 using Calririx.MVVM;
 using System.Windows;
 using Calririx.CoordinateSystem2D.Layers;
-using Calririx.CoordinateSystem2D.Primitives;
 
 namespace Calririx.GpxExplorer.Workspace
 {
