@@ -79,6 +79,10 @@ namespace Calririx.GpxExplorer.Data.GPX
 					linkType linkType = new linkType();
 					linkType.href = value.Url;
 					linkType.text = value.Text;
+					if (this.data.link == null)
+					{
+						this.data.link = new System.Collections.Generic.List<linkType>();
+					}
 					if (this.data.link.Count == 0)
 					{
 						this.data.link.Add(linkType);

@@ -202,7 +202,7 @@ namespace Calririx.GpxExplorer.Workspace
             }
             if (openFileDialog.ShowDialog() == true && File.Exists(openFileDialog.FileName))
             {
-                using (var fs = new FileStream(openFileDialog.FileName, FileMode.Open))
+                using (var fs = new FileStream(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
                 {
                     Import(fs);
                 }

@@ -236,6 +236,17 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses
                 this.data.id = value;
             }
         }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool idSpecified {
+            get {
+                return this.data.idSpecified;
+            }
+            set {
+                this.data.idSpecified = value;
+            }
+        }
         
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]
@@ -282,6 +293,17 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses
             }
             set {
                 this.data.id = value;
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool idSpecified {
+            get {
+                return this.data.idSpecified;
+            }
+            set {
+                this.data.idSpecified = value;
             }
         }
         

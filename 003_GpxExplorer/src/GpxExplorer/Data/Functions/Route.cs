@@ -85,6 +85,7 @@ namespace Calririx.GpxExplorer.Data
             instance.Comment = Comment;
             instance.Link = Link;
             instance.Description = Description;
+            instance.Color = Color;
             CloneItems(instance);
             return instance as T;
         }

@@ -12,7 +12,7 @@ namespace Calririx.GpxExplorer.Data.GPX
     public GpxGeocache(cache data)
     {
       this.data = data;
-      this.data.name = data.name.Trim();
+      this.data.name = data.name?.Trim();
     }
 
 
@@ -64,6 +64,7 @@ namespace Calririx.GpxExplorer.Data.GPX
       set
       {
         data.terrain = value;
+        data.terrainSpecified = true;
 				OnPropertyChanged("Terrain");
       }
     }
@@ -77,6 +78,7 @@ namespace Calririx.GpxExplorer.Data.GPX
       set
       {
         data.difficulty = value;
+        data.difficultySpecified = true;
 				OnPropertyChanged("Difficulty");
       }
     }
@@ -132,7 +134,7 @@ namespace Calririx.GpxExplorer.Data.GPX
       }
       set
       {
-        data.owner.Value = value;
+        data.placed_by = value;
 				OnPropertyChanged("Author");
       }
     }
@@ -156,7 +158,7 @@ namespace Calririx.GpxExplorer.Data.GPX
     {
       get
       {
-        switch (data.container.ToLower())
+        switch (data.container?.ToLower())
         {
           case "micro":
             return GeocacheSize.Micro;
@@ -201,6 +203,10 @@ namespace Calririx.GpxExplorer.Data.GPX
           {
             data.container = "Large";
           }
+          else if (value.Value == GeocacheSize.NotChosen)
+          {
+            data.container = "Not chosen";
+          }
           else
           {
             data.container = null;
@@ -214,7 +220,7 @@ namespace Calririx.GpxExplorer.Data.GPX
     {
       get
       {
-        switch (data.type.ToLower())
+        switch (data.type?.ToLower())
         {
           case "traditional cache":
             return GeocacheType.Traditional;
@@ -230,6 +236,9 @@ namespace Calririx.GpxExplorer.Data.GPX
 
           case "event":
             return GeocacheType.Event;
+
+          case "mega event":
+            return GeocacheType.MegaEvent;
 
           case "earth cache":
             return GeocacheType.EarthCache;

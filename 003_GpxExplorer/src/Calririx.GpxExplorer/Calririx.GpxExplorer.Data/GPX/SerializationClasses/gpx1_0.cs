@@ -795,7 +795,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool geocacheSpecified {
             get {
-                return (SerializationOptions.GroundspeakVersion & GroundspeakVersion.Groundspeak11) > 0;
+                return (SerializationOptions.GroundspeakVersion & GroundspeakExtensionVersions.v1_1) > 0;
             }
             set {
             }
@@ -804,7 +804,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool geocache1_0Specified {
             get {
-                return (SerializationOptions.GroundspeakVersion & GroundspeakVersion.Groundspeak10) > 0;
+                return (SerializationOptions.GroundspeakVersion & GroundspeakExtensionVersions.v1_0) > 0;
             }
             set {
             }
@@ -897,7 +897,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool waypointExtensionSpecified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin30) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v3) > 0;
             }
             set {
             }
@@ -905,7 +905,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool routePointExtensionSpecified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin30) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v3) > 0;
             }
             set {
             }
@@ -913,7 +913,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool trackPointExtensionSpecified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin30) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v3) > 0;
             }
             set {
             }
@@ -921,7 +921,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool waypointExtension_v2Specified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin20) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v2) > 0;
             }
             set {
             }
@@ -929,7 +929,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool trackPointExtension_v2Specified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin20) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v2) > 0;
             }
             set {
             }
@@ -937,7 +937,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool waypointExtension_v1Specified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin10) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v1) > 0;
             }
             set {
             }
@@ -945,7 +945,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool trackPointExtension_v1Specified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin10) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v1) > 0;
             }
             set {
             }
@@ -1133,7 +1133,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool routeExtensionSpecified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin30) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v3) > 0;
             }
             set {
             }
@@ -1141,7 +1141,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool routeExtension_v2Specified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin20) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v2) > 0;
             }
             set {
             }
@@ -1149,7 +1149,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public bool routeExtension_v1Specified {
             get {
-                return (SerializationOptions.GarminVersion & GarminVersion.Garmin10) > 0;
+                return (SerializationOptions.GarminVersion & GarminExtensionVersions.v1) > 0;
             }
             set {
             }

@@ -157,7 +157,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses {
 
 		[System.Xml.Serialization.XmlIgnoreAttribute()]
 		public bool trackExtensionSpecified {
-			get { return (this.SerializationOptions.GarminVersion & GarminExtensionsVersion.TrackExtension) > 0;}
+			get { return (SerializationOptions.GarminVersion & GarminExtensionVersions.v3) > 0;}
 			set {}
 		}
 		
