@@ -124,7 +124,7 @@ namespace Calririx.CoordinateSystem2D.Layers
 			typeof(GraphPoint),
 			typeof(GraphLayer),
 			new FrameworkPropertyMetadata(
-				null,
+				new GraphPoint(),
 				FrameworkPropertyMetadataOptions.Inherits));
 
 		public static readonly DependencyProperty ZValueProperty =
@@ -133,7 +133,7 @@ namespace Calririx.CoordinateSystem2D.Layers
 			typeof(ZValue),
 			typeof(GraphLayer),
 			new FrameworkPropertyMetadata(
-				null,
+				new ZValue(),
 				FrameworkPropertyMetadataOptions.Inherits));
 
 		public static readonly DependencyProperty PreviousPointProperty =

@@ -168,6 +168,9 @@ namespace Calririx.CoordinateSystem2D
 
 		public override string GetLabelTextFull(double value)
 		{
+			if (!IsValidSecondsCount(value)) {
+				return string.Empty;
+			}
 			if (IsDateTime) {
 				return CreateDateTime(value).ToString();
 			}

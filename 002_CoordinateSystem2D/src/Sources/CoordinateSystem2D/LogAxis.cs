@@ -26,8 +26,8 @@ namespace Calririx.CoordinateSystem2D
 			steps.stepBig = (int)Math.Ceiling(minSpacing);
 			steps.stepSmall = steps.stepBig;
 			steps.formatterBig = d => TransformBack(d).ToString();
+			steps.formatterLarge = steps.formatterBig;
 			steps.LargeZero = true;
-			steps.Reverse = true;
 			
 			return new GetAxisLabelsResult(Caption, (GenerateLabels(from, to, steps).ToArray()));
 		}

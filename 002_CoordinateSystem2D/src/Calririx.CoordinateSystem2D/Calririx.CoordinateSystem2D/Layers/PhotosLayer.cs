@@ -392,7 +392,7 @@ namespace Calririx.CoordinateSystem2D.Layers
         {
             PropertyChangedEventManager.AddListener(item, this.positionChangedListener, "Position");
             PropertyChangedEventManager.AddListener(item, this.thumbnailChangedListener, "Thumbnail");
-            PropertyChangedEventManager.AddListener(item, this.rotationChangedListener, "PhotoOrientation");
+            PropertyChangedEventManager.AddListener(item, this.rotationChangedListener, "Orientation");
             PropertyChangedEventManager.AddListener(item, this.isVisibleChangedListener, "IsVisible");
         }
        
