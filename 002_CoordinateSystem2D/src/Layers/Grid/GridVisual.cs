@@ -29,6 +29,7 @@ namespace Calririx.CoordinateSystem2D.Layers
         public GridVisual(GridPens pens)
         {
             this.SetPens(pens);
+            this.AddVisualChild(visual);
             this.SizeChanged += new SizeChangedEventHandler(GridVisual_SizeChanged);
         }
         public void SetView(ViewInfoBase view)
