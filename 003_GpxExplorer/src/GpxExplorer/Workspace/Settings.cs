@@ -155,6 +155,7 @@ namespace Calririx.GpxExplorer.Workspace
 		}
 
 		[UserScopedSettingAttribute]
+		[DefaultSettingValue( "Offline" )]
 		public NetworkMode NetworkMode
 		{
 			get
@@ -169,6 +170,7 @@ namespace Calririx.GpxExplorer.Workspace
 		}
 
 		[UserScopedSettingAttribute]
+		[DefaultSettingValue( "True" )]
 		public bool RoutePointsMultipleSelectionMode
 		{
 			get
@@ -183,6 +185,7 @@ namespace Calririx.GpxExplorer.Workspace
 		}
 
 		[UserScopedSettingAttribute]
+		[DefaultSettingValue( "True" )]
 		public bool TrackPointsMultipleSelectionMode
 		{
 			get
@@ -197,6 +200,7 @@ namespace Calririx.GpxExplorer.Workspace
 		}
 
 		[UserScopedSettingAttribute]
+		[DefaultSettingValue( "True" )]
 		public bool AutoCheckForNewVersion
 		{
 			get
@@ -211,6 +215,7 @@ namespace Calririx.GpxExplorer.Workspace
 		}
 
 		[UserScopedSettingAttribute]
+		[DefaultSettingValue( "True" )]
 		public bool AskBeforeCheckForNewVersion
 		{
 			get
@@ -229,7 +234,7 @@ namespace Calririx.GpxExplorer.Workspace
 		{
 			get
 			{
-				if( this[ "LastCheckForNewVersion" ] == null )
+				if( ( DateTime )this[ "LastCheckForNewVersion" ] == default( DateTime ) )
 				{
 					this.LastCheckForNewVersion = DateTime.Now;
 				}
@@ -239,6 +244,7 @@ namespace Calririx.GpxExplorer.Workspace
 		}
 
 		[UserScopedSettingAttribute]
+		[DefaultSettingValue( "True" )]
 		public bool UpdateRequired
 		{
 			get
