@@ -31,7 +31,7 @@ namespace Calririx.GpxExplorer.Workspace
             this.data = data;
             this.photoManager = new PhotoManager(data, area);
             this.Sources = new ObservableCollection<ImportSource>();
-            this.watcher.DiskTypesFilter = DiskTypes.RemovableDisk | DiskTypes.NetworkDriveConnection | DiskTypes.NetworkDriveDisconnection;
+            this.watcher.DiskTypesFilter = DiskTypes.Removable | DiskTypes.Network;
 
             this.watcher.DiskConnected += (driveInfo) => watcher_NewDiskConnected(driveInfo);
 

@@ -631,7 +631,7 @@ namespace Calririx.GpxExplorer.Workspace
 
             if (clipboard)
             {
-                Clipboard.SetImage(target);
+                System.Windows.Clipboard.SetImage(target);
             }
             else
             {
