@@ -136,6 +136,9 @@ namespace Calririx.CoordinateSystem2D.Layers
                 case PhotoOrientation.Clockwise90:
                     this.img.LayoutTransform = new RotateTransform(90);
                     break;
+                case PhotoOrientation.Degrees180:
+                    this.img.LayoutTransform = new RotateTransform(180);
+                    break;
                 default:
                     this.img.LayoutTransform = null;
                     break;
