@@ -13,14 +13,14 @@ namespace Calririx.GpxExplorer.Computing
 
         public FindTimeResult(IPoint previousPoint, IPoint nextPoint, double p)
         {
-            if (p < 0 && p > 1)
+            if (p < 0 || p > 1)
                 throw new ArgumentOutOfRangeException("parametr");
 
             PreviousPoint = previousPoint;
             NextPoint = nextPoint;
             Parameter = p;
 
-            Position = (GpsCoordinates)LineSegmentHelper.GetPointByParameter(previousPoint.GetPos(), nextPoint.GetPos(), p);
+            Position = (GpsCoordinates)LineSegmentHelper.GetPointByParameter((System.Windows.Point)previousPoint.GetPos(), (System.Windows.Point)nextPoint.GetPos(), p);
 
             var ptvm1 = previousPoint as TrackPointVM;
             var ptvm2 = nextPoint as TrackPointVM;

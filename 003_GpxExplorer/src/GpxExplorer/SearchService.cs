@@ -14,7 +14,7 @@ using Calririx.MVVM;
 using System.Xml.Linq;
 
 namespace Calririx.GpxExplorer.Workspace {
-	public class SearchService {
+	public class SearchService : INotifyPropertyChanged {
 		private DataModel model;
 		private ObservableCollectionEx<SearchRequest> searchedItems = new ObservableCollectionEx<SearchRequest>();
 		private ObservableCollectionEx<SearchResult> results = new ObservableCollectionEx<SearchResult>();

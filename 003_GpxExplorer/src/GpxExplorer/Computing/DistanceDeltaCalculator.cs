@@ -8,8 +8,7 @@ namespace Calririx.GpxExplorer.Computing {
             if(last != null) {
                 point.DistanceDeltaJoined = (Distance)(point.DistanceJoined.Value - last.DistanceJoined.Value);
             }else {
-                point.HasDurationDelta = false;
-                point.DurationDeltaJoined = TrackPointAttributeValue<TimeSpan>.CreateUnset();
+                point.DistanceDeltaJoined = TrackPointAttributeValue<Distance>.CreateUnset();
             }
         }
     }

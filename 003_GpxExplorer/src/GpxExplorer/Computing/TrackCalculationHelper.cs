@@ -103,10 +103,10 @@ namespace Calririx.GpxExplorer.Computing
                     FallenJoined = null;
                 }
 
-                if (avgSpeedDistance != 0 || avgSpeedTime != 0)
+                if (avgSpeedTime != 0)
                     AvgSpeed = avgSpeedDistance / avgSpeedTime;
 
-                if (avgSpeedDistanceJoined != 0 || avgSpeedTimeJoined != 0)
+                if (avgSpeedTimeJoined != 0)
                     AvgSpeedJoined = avgSpeedDistanceJoined / avgSpeedTimeJoined;
 
             }
@@ -232,7 +232,7 @@ namespace Calririx.GpxExplorer.Computing
         {
             if (lastMax != null && eleMax != null && eleMin != null)
             {
-                double diff = eleMax.Source.Elevation.GetDoubleValue() - eleMin.Source.Elevation.GetDoubleValue();
+                double diff = eleMax.Source.Elevation.Value - eleMin.Source.Elevation.Value;
                 if (diff > elevationExtremeLimit)
                 {
                     if (lastMax.Value)
@@ -412,7 +412,7 @@ namespace Calririx.GpxExplorer.Computing
                     avgSpeedDistance += point.Distance.Value - lastWithTime.Distance.Value;
 
                     avgSpeedTimeJoined += diff.TotalSeconds;
-                    avgSpeedDistanceJoined += point.Distance.Value - lastWithTime.Distance.Value;
+                    avgSpeedDistanceJoined += point.DistanceJoined.Value - lastWithTime.DistanceJoined.Value;
                 }
                 else
                 {
@@ -420,7 +420,7 @@ namespace Calririx.GpxExplorer.Computing
                     point.HasDurationDelta = false;
 
                     avgSpeedTimeJoined += diff.TotalSeconds;
-                    avgSpeedDistanceJoined += point.Distance.Value - lastWithTime.Distance.Value;
+                    avgSpeedDistanceJoined += point.DistanceJoined.Value - lastWithTime.DistanceJoined.Value;
                 }
             }
             else

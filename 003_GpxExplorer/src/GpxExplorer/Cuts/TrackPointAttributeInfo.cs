@@ -3,7 +3,6 @@ using Calririx.GpxExplorer.Properties;
 using Calririx.GpxExplorer.Localization;
 using Calririx.GpxExplorer.WPF;
 using Calririx.GpxExplorer.ViewModel;
-using Calririx.GpxExplorer.Cuts;
 
 namespace Calririx.GpxExplorer.ViewModel
 {

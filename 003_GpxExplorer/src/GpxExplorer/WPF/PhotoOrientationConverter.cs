@@ -12,15 +12,15 @@ namespace Calririx.GpxExplorer.WPF
 			var photoOrientation = ( PhotoOrientation )value;
 			switch( photoOrientation )
 			{
-				case PhotoOrientation.Top:
+				case PhotoOrientation.Unknown:
 					return 0;
-				case PhotoOrientation.TopLeft:
+				case PhotoOrientation.None:
 					return 0;
-				case PhotoOrientation.RightTop:
+				case PhotoOrientation.Clockwise90:
 					return 90;
-				case PhotoOrientation.BottomRight:
+				case PhotoOrientation.Degrees180:
 					return 180;
-				case PhotoOrientation.LeftBottom:
+				case PhotoOrientation.Clockwise270:
 					return 270;
 				default:
 					return 0;

@@ -312,7 +312,7 @@ namespace Calririx.GpxExplorer.Workspace
                         var dist = pt.DistanceJoined;
                         if (dist.GetDoubleValue() - prevLocal.DistanceJoined.GetDoubleValue() < (double)distance)
                         {
-                            if (!keepElevationExtremes || prevInner.ElevationLocalExtreme == LocalExtremeType.None)
+                            if (!keepElevationExtremes || prevInner.ElevationLocalExtreme == ElevationExtreme.None)
                             {
                                 seg.Points.RemoveAt(i - 1);
                                 i--;

@@ -53,9 +53,9 @@ namespace Calririx.GpxExplorer.ViewModel
 
 		private void TrackVM_Changed(object sender, ChangedEventArgs e)
 		{
-			if (e.Type == ChangeType.ObjectChanged
-				|| e.Type == ChangeType.ListItemAdded
-				|| e.Type == ChangeType.ListItemRemoved) {
+			if (e.Type == ChangeType.Reset
+				|| e.Type == ChangeType.ChildAdded
+				|| e.Type == ChangeType.ChildRemoved) {
 					RebuildFlatPoints();
 					Recalculate();
 			}
@@ -278,8 +278,8 @@ namespace Calririx.GpxExplorer.ViewModel
 			TrackPointVM nextPoint;
 			bool isInGap = false;
 			if (parentSegment.Points.Count - 1 == pointNumber) {
-				isInGap = true;
-				nextPoint = Segments[segmentNumber + 1].Points[0];
+				isInGap = segmentNumber + 1 < Segments.Count;
+				nextPoint = isInGap ? Segments[segmentNumber + 1].Points[0] : previousPoint;
 			} else {
 				nextPoint = parentSegment.Points[pointNumber + 1];
 			}
@@ -519,11 +519,11 @@ namespace Calririx.GpxExplorer.ViewModel
 					if (prevPoint != null) {
 						for (; timeNumber < dateTimes.Count; timeNumber++) {
 							DateTime date = dateTimes[timeNumber];
-							if (date < prevPoint.Source.Time.Value) { break; }
+							if (date < prevPoint.Source.Time.Value) { continue; }
 							if (date > point.Source.Time.Value) { break; }
 							double par = ((date - prevPoint.Source.Time.Value).TotalSeconds
 								/ (point.Source.Time.Value - prevPoint.Source.Time.Value).TotalSeconds);
-							ret.Add(dateTimes[timeNumber], new FindTimeResult(prevPoint, point, par));
+							ret[dateTimes[timeNumber]] = new FindTimeResult(prevPoint, point, par);
 						}
 					}
 

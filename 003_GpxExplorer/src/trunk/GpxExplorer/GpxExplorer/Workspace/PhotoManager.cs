@@ -159,7 +159,7 @@ namespace Calririx.GpxExplorer.Workspace
                                 (int)photo.Orientation,
                                 loc.Position.LatTotalDegree.ToString(CultureInfo.InvariantCulture),
                                 loc.Position.LonTotalDegree.ToString(CultureInfo.InvariantCulture),
-                                (loc.Elevation??(Distance)(-1d)).GetDistanceValue(DistanceUnit.RawValue).ToString(CultureInfo.InvariantCulture),
+                                (loc.Elevation??(Distance)(-1d)).GetDistanceValue(DistanceUnit.Meter).ToString(CultureInfo.InvariantCulture),
                                 loc.Locator.Source.Name,
                                 photo.FileCreationTimeUsed?1:0,
                                 ambiguous?1:0
