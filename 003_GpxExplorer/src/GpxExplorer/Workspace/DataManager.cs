@@ -31,7 +31,7 @@ namespace Calririx.GpxExplorer.Workspace
             this.data = data;
             this.photoManager = new PhotoManager(data, area);
             this.Sources = new ObservableCollection<ImportSource>();
-            this.watcher.DiskTypesFilter = DiskTypes.RemovableDisk | DiskTypes.NetworkDriveConnection | DiskTypes.NetworkDriveDisconnection;
+            this.watcher.DiskTypesFilter = DiskTypes.Removable | DiskTypes.Network;
 
             this.watcher.DiskConnected += (driveInfo) => watcher_NewDiskConnected(driveInfo);
 
@@ -202,7 +202,7 @@ namespace Calririx.GpxExplorer.Workspace
             }
             if (openFileDialog.ShowDialog() == true && File.Exists(openFileDialog.FileName))
             {
-                using (var fs = new FileStream(openFileDialog.FileName, FileMode.Open))
+                using (var fs = new FileStream(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
                 {
                     Import(fs);
                 }
