@@ -353,7 +353,7 @@ namespace Calririx.GpxExplorer
             "NetworkMode",
             typeof(NetworkMode),
             typeof(MapLayer),
-            new UIPropertyMetadata(NetworkMode.UseNetworkThenCache));
+            new UIPropertyMetadata(NetworkMode.Online));
 
         private static readonly DependencyPropertyKey GpsCoordinatesPropertyKey = DependencyProperty.RegisterReadOnly(
             "GpsCoordinates",

@@ -187,6 +187,7 @@ namespace Calririx.Maps
         public void Abort()
         {
             downloader.Abort();
+            asyncProcessing.Dispose();
         }
 
         private IMapCache cache;
