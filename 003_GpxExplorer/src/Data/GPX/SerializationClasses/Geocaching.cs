@@ -65,7 +65,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses
                 return new cacheOwner1_0(this.data.owner);
             }
             set {
-                this.data.owner = value.WrappedData;
+                this.data.owner = value == null ? null : value.WrappedData;
             }
         }
         
@@ -174,7 +174,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses
                 return new cacheShort_description1_0(this.data.short_description);
             }
             set {
-                this.data.short_description = value.WrappedData;
+                this.data.short_description = value == null ? null : value.WrappedData;
             }
         }
         
@@ -188,7 +188,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses
                 return new cacheLong_description1_0(this.data.long_description);
             }
             set {
-                this.data.long_description = value.WrappedData;
+                this.data.long_description = value == null ? null : value.WrappedData;
             }
         }
         
@@ -496,7 +496,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses
                 return new cacheLogsLogFinder1_0(this.data.finder);
             }
             set {
-                this.data.finder = value.WrappedData;
+                this.data.finder = value == null ? null : value.WrappedData;
             }
         }
         
@@ -510,7 +510,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses
                 return new cacheLogsLogText1_0(this.data.text);
             }
             set {
-                this.data.text = value.WrappedData;
+                this.data.text = value == null ? null : value.WrappedData;
             }
         }
         
