@@ -38,11 +38,11 @@ namespace Calririx.Common
             //////////// first
             "^(?<H1>N|S|\\+|-)?\\s*"    //latitude hemisphere
             + "(?<D1>\\d{0,3}(\\.|,)?\\d*)\\s*" //dergrees
-            + "((?<M1>\\d{0,2}(\\.|,)?\\d*)\\s*)?" //minutes
-            + "((?<S1>\\d{0,2}(\\.|,)?\\d*)\\s*)?" //seconds
+            + "((?<M1>\\d{0,2}(\\.|,)?\\d*)\\s*)??" //minutes
+            + "((?<S1>\\d{0,2}(\\.|,)?\\d*)\\s*)??" //seconds
 
             //////////// second
-            + "(?<H2>W|E|\\+|-)?\\s*" //lontitude hemisphere
+            + "(\\s|;|,)*(?<H2>W|E|\\+|-)?\\s*" //lontitude hemisphere
             + "(?<D2>\\d{0,3}(\\.|,)?\\d*)\\s*" //dergrees
             + "((?<M2>\\d{0,2}(\\.|,)?\\d*)\\s*)?" //minutes
             + "((?<S2>\\d{0,2}(\\.|,)?\\d*)\\s*)?$"; //seconds
@@ -338,20 +338,37 @@ namespace Calririx.Common
                         GetLonCardinalDirectionChar(useSign), Math.Abs(this.LonTotalDegree).ToString(fmt, formatProvider));
 
                 case CoordinationFormat.Minutes:
+                    var latM = SplitRounded(this.latitude, 60, decimalPlacesCount);
+                    var lonM = SplitRounded(this.longtitude, 60, decimalPlacesCount);
                     return string.Format("{0}{1}° {2}'{3}{4}{5}° {6}'",
-                        GetLatCardinalDirectionChar(useSign), Math.Abs(this.LatDegree), Math.Abs(this.LatTotalMinutes).ToString(fmt, formatProvider),
+                        GetLatCardinalDirectionChar(useSign), latM[0], latM[2].ToString(fmt, formatProvider),
                         separator,
-                        GetLonCardinalDirectionChar(useSign), Math.Abs(this.LonDegree), Math.Abs(this.LonTotalMinutes).ToString(fmt, formatProvider));
+                        GetLonCardinalDirectionChar(useSign), lonM[0], lonM[2].ToString(fmt, formatProvider));
 
                 case CoordinationFormat.Seconds:
+                    var latS = SplitRounded(this.latitude, 3600, decimalPlacesCount);
+                    var lonS = SplitRounded(this.longtitude, 3600, decimalPlacesCount);
                     return string.Format("{0}{1}° {2}' {3}\"{4}{5}{6}° {7}' {8}\"",
-                        GetLatCardinalDirectionChar(useSign), Math.Abs(this.LatDegree), Math.Abs(this.LatMinutes), Math.Abs(this.LatTotalSeconds).ToString(fmt, formatProvider),
+                        GetLatCardinalDirectionChar(useSign), latS[0], latS[1], latS[2].ToString(fmt, formatProvider),
                         separator,
-                        GetLonCardinalDirectionChar(useSign), Math.Abs(this.LonDegree), Math.Abs(this.LonMinutes), Math.Abs(this.LonTotalSeconds).ToString(fmt, formatProvider));
+                        GetLonCardinalDirectionChar(useSign), lonS[0], lonS[1], lonS[2].ToString(fmt, formatProvider));
 
                 default:
                     throw new ArgumentException("Unsupported coordination format", "format");
             }
+        }
+
+        /// <summary>
+        /// Splits the absolute angle into whole degrees, whole minutes and the rest in the last unit (1/60 or 1/3600 of a degree),
+        /// rounded to the printed decimals first, so that a rest never prints as 60.
+        /// </summary>
+        private static double[] SplitRounded(double angle, int unitsPerDegree, int decimalPlacesCount)
+        {
+            double total = Math.Round(Math.Abs(angle) * unitsPerDegree, decimalPlacesCount);
+            double degrees = Math.Floor(total / unitsPerDegree);
+            double rest = total - degrees * unitsPerDegree;
+            double minutes = unitsPerDegree == 60 ? 0 : Math.Floor(rest / 60);
+            return new[] { degrees, minutes, rest - minutes * 60 };
         }
 
         private char GetLatCardinalDirectionChar(bool useSign)

@@ -115,11 +115,11 @@ namespace Calririx.MVVM
             updatingProperty = property;
             var oldValue = watchedProperties[property];
             var propertyInfo = GetPropertyInfo(property);
+            watchedProperties[property] = value;
             this.OnChanged(new ChangedEventArgs(this, propertyInfo, oldValue, value));
             this.WatchedPropertyChanged(propertyInfo, oldValue, value);
             this.OnPropertyChanged(property);
             this.StopWatchingObject(oldValue);
-            watchedProperties[property] = value;
             this.StartWatchingObject(propertyInfo, value);
             updatingProperty = null;
         }

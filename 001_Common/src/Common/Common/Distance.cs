@@ -62,7 +62,7 @@ namespace Calririx.Common
                 lon1 *= (Math.PI / 180.0);
                 lon2 *= (Math.PI / 180.0);
 
-                return 6378137.0 * Math.Acos(Math.Sin(lat2) * Math.Sin(lat1) + Math.Cos(lat2) * Math.Cos(lat1) * Math.Cos(lon2 - lon1));
+                return 6378137.0 * Math.Acos(Math.Max(-1.0, Math.Min(1.0, Math.Sin(lat2) * Math.Sin(lat1) + Math.Cos(lat2) * Math.Cos(lat1) * Math.Cos(lon2 - lon1))));
             }
         }
 

@@ -39,17 +39,17 @@ namespace Calririx.Common
         {
             Parser = new ValueParser();
             Parser.AddUnit("m*s^-2", 1.0);
-            Parser.AddUnit("km*h^-2", 0.0);
+            Parser.AddUnit("km*h^-2", 1000.0 / (3600.0 * 3600.0));
             Parser.AddUnit("m" + StringExtension.DotOperator + "s^-2", 1.0);
-            Parser.AddUnit("km" + StringExtension.DotOperator + "h^-2", 0.0);
+            Parser.AddUnit("km" + StringExtension.DotOperator + "h^-2", 1000.0 / (3600.0 * 3600.0));
             Parser.AddUnit("m/s^2", 1.0);
-            Parser.AddUnit("km/h^2", 0.0);
+            Parser.AddUnit("km/h^2", 1000.0 / (3600.0 * 3600.0));
             Parser.AddUnit("m*s" + StringExtension.SuperscriptMinus + StringExtension.SuperscriptTwo, 1.0);
-            Parser.AddUnit("km*h" + StringExtension.SuperscriptMinus + StringExtension.SuperscriptTwo, 0.0);
+            Parser.AddUnit("km*h" + StringExtension.SuperscriptMinus + StringExtension.SuperscriptTwo, 1000.0 / (3600.0 * 3600.0));
             Parser.AddUnit("m" + StringExtension.DotOperator + "s" + StringExtension.SuperscriptMinus + StringExtension.SuperscriptTwo, 1.0);
-            Parser.AddUnit("km" + StringExtension.DotOperator + "h" + StringExtension.SuperscriptMinus + StringExtension.SuperscriptTwo, 0.0);
+            Parser.AddUnit("km" + StringExtension.DotOperator + "h" + StringExtension.SuperscriptMinus + StringExtension.SuperscriptTwo, 1000.0 / (3600.0 * 3600.0));
             Parser.AddUnit("m/s" + StringExtension.SuperscriptTwo, 1.0);
-            Parser.AddUnit("km/h" + StringExtension.SuperscriptTwo, 0.0);
+            Parser.AddUnit("km/h" + StringExtension.SuperscriptTwo, 1000.0 / (3600.0 * 3600.0));
         }
 
 		public override string ToString()

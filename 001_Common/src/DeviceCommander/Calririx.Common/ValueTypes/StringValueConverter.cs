@@ -44,6 +44,9 @@ namespace Calririx.Common.ValueTypes
 			if (typeof(T) == typeof(Speed))
 				return (Speed)(double)Speed.Parser.Parse((string)value);
 
+			if (typeof(T) == typeof(Slope))
+				return (Slope)(double)Slope.Parser.Parse((string)value);
+
 			throw new Exception("Nepodporovaný typ ke konverzi.");
 		}
 	}
