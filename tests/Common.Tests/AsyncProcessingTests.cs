@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -11,6 +12,7 @@ namespace Calririx.Common.Tests
         public void SingleThreadModeRunsTasksInOrderOnOneWorkerThread()
         {
             var threads = new List<int>();
+            var order = new List<int>();
             var results = new List<int>();
             using (var done = new CountdownEvent(3))
             using (var processing = new AsyncProcessing<int>(AsyncProcessingMode.SingleThread))
@@ -18,13 +20,14 @@ namespace Calririx.Common.Tests
                 for (int i = 0; i < 3; i++)
                 {
                     int n = i;
-                    processing.StartAsync(() => { Thread.Sleep(10); threads.Add(Thread.CurrentThread.ManagedThreadId); return n; },
+                    processing.StartAsync(() => { Thread.Sleep(10); threads.Add(Thread.CurrentThread.ManagedThreadId); order.Add(n); return n; },
                         (r, o) => { lock (results) results.Add(r); done.Signal(); });
                 }
                 Assert.True(done.Wait(5000));
             }
 
-            Assert.Equal(new[] { 0, 1, 2 }, results);
+            Assert.Equal(new[] { 0, 1, 2 }, order);
+            Assert.Equal(new[] { 0, 1, 2 }, results.OrderBy(r => r));
             Assert.Single(new HashSet<int>(threads));
             Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, threads[0]);
         }
