@@ -1,5 +1,8 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace Calririx.Common.Tests
@@ -57,6 +60,26 @@ namespace Calririx.Common.Tests
 
             parser.Seal();
             Assert.Throws<InvalidOperationException>(() => parser.AddUnit("m", 1));
+        }
+
+        [Fact]
+        public void DistancePicksItsDisplayUnitByMagnitude()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
+                Assert.Equal(new[] { "50.00 m", "500.0 m", "5.00 km", "50.0 km", "500 km" },
+                    new[] { 50.0, 500, 5000, 50000, 500000 }.Select(m => new Distance(m).ToString(MeasurmentSystem.Metric)));
+                Assert.Equal(new[] { "1,093.6 yd", "6.21 mil", "62.1 mil", "621 mil" },
+                    new[] { 1000.0, 10000, 100000, 1000000 }.Select(m => new Distance(m).ToString(MeasurmentSystem.USMeasurmentSystem)));
+                Assert.Equal("1.000 mil / 1.609 km", string.Format("{0:mil} / {0:km}", new Distance(1609.344)));
+                Assert.Equal(1.0, new Distance(0.9144).GetDistanceValue(DistanceUnit.Yard), 9);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
