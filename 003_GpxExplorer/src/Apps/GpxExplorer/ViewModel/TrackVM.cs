@@ -365,7 +365,7 @@ namespace Calririx.GpxExplorer.ViewModel
 			for (int i = 0; i < count; i++) {
 				IList<ITrackPoint> points = GetPointsInInterval(from + step * i, from + step * (i + 1), attribute, joined);
 				if (points != null) {
-					prevRes = FindTrackPoint(from + step * i, attribute, joined);
+					if (prevRes == null) prevRes = FindTrackPoint(from + step * i, attribute, joined);
 					VirtualTrackPoint avgPoint = VirtualTrackPoint.GetAvgPoint(points, attribute.GetSelector(joined));
 					avgPoints.Add(avgPoint);
 				}
