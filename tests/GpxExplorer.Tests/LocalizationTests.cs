@@ -132,7 +132,7 @@ namespace Calririx.GpxExplorer.Tests
         {
             var resources = ReadWpfResources();
             var parseXml = typeof(XmlLocalizationDataProvider).GetMethod("ParseXml", BindingFlags.NonPublic | BindingFlags.Instance);
-            var provider = new XmlLocalizationDataProvider(new Uri("pack://application:,,,/GpxExplorer;component"));
+            var provider = new XmlLocalizationDataProvider(null);
             var keys = KeysTheCodeAsksFor().ToList();
             Assert.Contains("questionUseGcGpx", keys);
 
@@ -145,7 +145,7 @@ namespace Calririx.GpxExplorer.Tests
             {
                 var strings = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
                 parseXml.Invoke(provider, new object[] { resources["localization/" + language + ".xml"], strings });
-                Assert.Empty(keys.Where(k => !strings.ContainsKey(k) || string.IsNullOrWhiteSpace(strings[k])));
+                Assert.Equal(new string[0], keys.Where(k => !strings.ContainsKey(k) || string.IsNullOrWhiteSpace(strings[k])).ToArray());
             }
         }
     }
