@@ -49,11 +49,23 @@ namespace Calririx.Maps.Tests
             Assert.True(source.IsInvalid);
             Assert.Null(source.GetTileUrl(new TileId(1, 1, 1)));
 
+            int zoomLevelsWhenChanged = -1;
+            source.Changed += (s, e) => zoomLevelsWhenChanged = source.ZoomLevels.Count();
+
             source.UrlPattern = "http://127.0.0.1/[Z]/${x}/y/tile.png";
 
+            Assert.Equal(6, zoomLevelsWhenChanged);
             Assert.False(source.IsInvalid);
             Assert.Equal(new Uri("http://127.0.0.1/4/5/6/tile.png"), source.GetTileUrl(new TileId(5, 6, 4)));
             Assert.Equal(6, source.ZoomLevels.Count());
+
+            var writer = new System.IO.StringWriter();
+            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(CustomWebMapSource));
+            serializer.Serialize(writer, source);
+            var copy = (CustomWebMapSource)serializer.Deserialize(new System.IO.StringReader(writer.ToString()));
+            Assert.False(copy.IsInvalid);
+            Assert.Equal(source.UniqueName, copy.UniqueName);
+            Assert.Equal(source.GetTileUrl(new TileId(5, 6, 4)), copy.GetTileUrl(new TileId(5, 6, 4)));
         }
     }
 }

@@ -195,6 +195,7 @@ namespace Calririx.Maps
                 default:
                     throw new Exception("Unknown map Type (CustomWebMapSource.Type)");
             }
+            IsInvalid = false;
             OnPropertyChanged("SourceName");
             OnPropertyChanged("UniqueName");
             OnPropertyChanged("TileDIPSize");
@@ -202,7 +203,6 @@ namespace Calririx.Maps
             OnPropertyChanged("Projection");
             if (Changed != null)
                 Changed(this, EventArgs.Empty);
-            IsInvalid = false;
         }
 
 
