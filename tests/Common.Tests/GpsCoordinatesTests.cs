@@ -18,9 +18,9 @@ namespace Calririx.Common.Tests
         }
 
         [Fact]
-        public void ParsesThePlainDecimalPairAsLatitudeAndLongitude()
+        public void ParsesTheDocumentedDecimalPairsAsLatitudeAndLongitude()
         {
-            foreach (var text in new[] { "50.0755 14.4378", "50.0755, 14.4378", "50.0755;14.4378" })
+            foreach (var text in new[] { "50.0755 14.4378", "50.0755, 14.4378", "50.0755;14.4378", "50.0755 N 14.4378 E" })
             {
                 var c = GpsCoordinates.Parse(text);
                 Assert.Equal(50.0755, c.LatTotalDegree, 9);
@@ -35,6 +35,8 @@ namespace Calririx.Common.Tests
             Assert.Equal(-(33 + 52.1 / 60), south.LatTotalDegree, 9);
             Assert.Equal(-(151 + 12.5 / 60), south.LonTotalDegree, 9);
             Assert.Equal(CardinalDirection.SW, south.Area);
+
+            Assert.Equal(south, GpsCoordinates.Parse("33 52.1 S 151 12.5 W"));
 
             var signed = GpsCoordinates.Parse("-33.5 +151.25");
             Assert.Equal(-33.5, signed.LatTotalDegree, 9);

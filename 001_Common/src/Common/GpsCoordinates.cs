@@ -38,14 +38,14 @@ namespace Calririx.Common
             //////////// first
             "^(?<H1>N|S|\\+|-)?\\s*"    //latitude hemisphere
             + "(?<D1>\\d{0,3}(\\.|,)?\\d*)\\s*" //dergrees
-            + "((?<M1>\\d{0,2}(\\.|,)?\\d*)\\s*)??" //minutes
-            + "((?<S1>\\d{0,2}(\\.|,)?\\d*)\\s*)??" //seconds
+            + "((?<M1>\\d{0,2}(\\.|,)?\\d*)\\s*" //minutes
+            + "((?<S1>\\d{0,2}(\\.|,)?\\d*)\\s*)?)??" //seconds
 
             //////////// second
-            + "(\\s|;|,)*(?<H2>W|E|\\+|-)?\\s*" //lontitude hemisphere
+            + "(?<H1b>N|S)?(\\s|;|,)*(?<H2>W|E|\\+|-)?\\s*" //lontitude hemisphere
             + "(?<D2>\\d{0,3}(\\.|,)?\\d*)\\s*" //dergrees
             + "((?<M2>\\d{0,2}(\\.|,)?\\d*)\\s*)?" //minutes
-            + "((?<S2>\\d{0,2}(\\.|,)?\\d*)\\s*)?$"; //seconds
+            + "((?<S2>\\d{0,2}(\\.|,)?\\d*)\\s*)?(?<H2b>W|E)?$"; //seconds
 
         private double latitude;
         private double longtitude;
