@@ -61,6 +61,15 @@ namespace Calririx.Maps.Tests
             return new Downloader.Downloader(new DownloadScheduler(new TestOverloadProtection(), new MultiTimer()), logger);
         }
 
+        /// <summary>A logger that counts on the downloader's thread (xunit's own context would run its updates in parallel).</summary>
+        static UsageLogger CreateLogger()
+        {
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try { return new UsageLogger(); }
+            finally { SynchronizationContext.SetSynchronizationContext(context); }
+        }
+
         /// <summary>Waits for the tasks and for the logger, which hears of a batch after its tasks complete.</summary>
         static void Wait(UsageLogger logger, int batches, params DownloadTask[] tasks)
         {
@@ -77,7 +86,7 @@ namespace Calririx.Maps.Tests
         [Fact]
         public void DownloadsTilesAndCountsThemPerHost()
         {
-            var logger = new UsageLogger();
+            var logger = CreateLogger();
             var downloader = CreateDownloader(logger);
             int completedEvents = 0;
             downloader.DownloadCompleted += (s, e) => Interlocked.Increment(ref completedEvents);
@@ -105,7 +114,7 @@ namespace Calririx.Maps.Tests
         [Fact]
         public void MissingTileFailsWithTheWebException()
         {
-            var logger = new UsageLogger();
+            var logger = CreateLogger();
             var downloader = CreateDownloader(logger);
 
             var task = downloader.Download(new Uri(baseUrl + "missing/0/0/0.png"), DownloadTaskPriority.Normal);
@@ -121,7 +130,7 @@ namespace Calririx.Maps.Tests
         [Fact]
         public void BatchedTasksOfOneUrlAreCountedOnce()
         {
-            var logger = new UsageLogger();
+            var logger = CreateLogger();
             var scheduler = new DownloadScheduler(new TestOverloadProtection { NormalDeadTime = TimeSpan.FromMilliseconds(300) }, new MultiTimer());
             var downloader = new Downloader.Downloader(scheduler, logger);
             var uri = new Uri(baseUrl + "tiles/2/1/1.png");
