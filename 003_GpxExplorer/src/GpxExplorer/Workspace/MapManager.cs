@@ -41,7 +41,11 @@ namespace Calririx.GpxExplorer.Workspace
 
             Sources.CollectionChanged += Sources_CollectionChanged;
             SelectedSource = Sources.FirstOrDefault(s => s.UniqueName == Settings.SelectedMapSource) ?? Sources.FirstOrDefault();
-            Application.Current.Exit += (s, e) => SetProvider(null);
+            Application.Current.Exit += (s, e) =>
+            {
+                if (provider != null)
+                    provider.Abort();
+            };
         }
 
         private Settings Settings
