@@ -107,8 +107,6 @@ namespace Calririx.CoordinateSystem2D.Tests
             Assert.Equal(PhotoOrientation.Degrees180, (PhotoOrientation)3);
             Assert.Equal(PhotoOrientation.Clockwise90, (PhotoOrientation)6);
             Assert.Equal(PhotoOrientation.Clockwise270, (PhotoOrientation)8);
-            Assert.Equal(PhotoOrientation.BottomRight, PhotoOrientation.Degrees180);
-            Assert.Equal(PhotoOrientation.LeftBottom, PhotoOrientation.Clockwise270);
         }
     }
 }

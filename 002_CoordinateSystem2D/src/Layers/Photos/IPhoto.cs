@@ -9,12 +9,7 @@ namespace Calririx.CoordinateSystem2D.Layers
         None = 1,
         Clockwise90 = 6,
         Degrees180 = 3,
-        Clockwise270 = 8,
-        Top = 0,
-        TopLeft = 1,
-        BottomRight = 3,
-        RightTop = 6,
-        LeftBottom = 8
+        Clockwise270 = 8
     }
     public interface IPhoto : INotifyPropertyChanged
     {
