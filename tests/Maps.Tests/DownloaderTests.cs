@@ -131,12 +131,15 @@ namespace Calririx.Maps.Tests
         public void BatchedTasksOfOneUrlAreCountedOnce()
         {
             var logger = CreateLogger();
-            var scheduler = new DownloadScheduler(new TestOverloadProtection { NormalDeadTime = TimeSpan.FromMilliseconds(300) }, new MultiTimer());
-            var downloader = new Downloader.Downloader(scheduler, logger);
+            var scheduler = new DownloadScheduler(new TestOverloadProtection(), new MultiTimer());
             var uri = new Uri(baseUrl + "tiles/2/1/1.png");
+            DownloadTaskUpdater firstUpdater, secondUpdater;
+            var first = new DownloadTask(uri, DownloadTaskPriority.Normal, out firstUpdater);
+            var second = new DownloadTask(uri, DownloadTaskPriority.Normal, out secondUpdater);
+            scheduler.AddTask(first, firstUpdater);
+            scheduler.AddTask(second, secondUpdater);
 
-            var first = downloader.Download(uri, DownloadTaskPriority.Normal);
-            var second = downloader.Download(uri, DownloadTaskPriority.Normal);
+            new Downloader.Downloader(scheduler, logger); // both tasks wait in the queue when its thread asks for the next batch
             Wait(logger, 1, first, second);
 
             Assert.Equal(DownloadTaskState.Success, second.State);

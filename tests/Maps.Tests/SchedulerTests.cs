@@ -68,11 +68,11 @@ namespace Calririx.Maps.Tests
             var late = action("last");
             var moved = action("moved");
 
-            timer.Add(late, TicksTime.Add(300));
-            timer.Add(action("second"), TicksTime.Add(100));
-            timer.Add(moved, TicksTime.Add(500));
-            timer.Add(action("first"), TicksTime.Add(50));
-            Assert.True(timer.Update(moved, TicksTime.Add(200)));
+            timer.Add(late, TicksTime.Add(400));
+            timer.Add(action("second"), TicksTime.Add(200));
+            timer.Add(moved, TicksTime.Add(600));
+            timer.Add(action("first"), TicksTime.Add(100));
+            Assert.True(timer.Update(moved, TicksTime.Add(300)));
 
             Assert.True(finished.WaitOne(5000));
             Assert.Equal(new[] { "first", "second", "moved", "last" }, done);
