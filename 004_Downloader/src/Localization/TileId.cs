@@ -36,10 +36,5 @@ namespace Calririx.Maps
         {
             return !(t1 == t2);
         }
-
-        public override string ToString()
-        {
-            return string.Format("{0}/{1}/{2}", Zoom, X, Y);
-        }
     }
 }
