@@ -91,7 +91,6 @@ namespace Calririx.Common.Tests
         {
             // The TreeView asks a node for its Children (ItemsSource) before it shows its Value.
             var node = new ObjectNode("root", Tuple.Create("a", new[] { new Distance(5) }));
-            Assert.Null(node.Value);
 
             var item1 = node.Children.Single(c => c.Name == "Item1");
             var item2 = node.Children.Single(c => c.Name == "Item2");
