@@ -85,7 +85,7 @@ namespace Calririx.GpxExplorer.Workspace
 
         private void area_MenuOpening(object sender, OpenPopupEventArgs e)
         {
-            if (area.Layers.Contains(this.MapLayer))
+            if (area.Layers.Contains(this.MapLayer) && this.MapLayer.Map != null)
             {
                 var pos = this.MapLayer.GetGpsCoordinates(e.Position);
                 string[] items = new string[] 

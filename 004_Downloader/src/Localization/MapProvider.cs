@@ -187,7 +187,6 @@ namespace Calririx.Maps
         public void Abort()
         {
             downloader.Abort();
-            asyncProcessing.Dispose();
         }
 
         private IMapCache cache;

@@ -164,7 +164,7 @@ namespace Calririx.Common
             if (mode == AsyncProcessingMode.SingleThread)
             {
                 syncEvent = new AutoResetEvent(false);
-                thread = new Thread(() => Loop());
+                thread = new Thread(() => Loop()) { IsBackground = true };
                 thread.Start();
             }
         }
