@@ -77,7 +77,15 @@ namespace Calririx.GpxExplorer.Localization
 			string fileName = (string)ISOLanguageName + ".xml";
 
 			Uri uri = new Uri(baseUri, new Uri(@"Localization/" + fileName, UriKind.Relative));
-			StreamResourceInfo resourceInfo = Application.GetResourceStream(uri);
+			StreamResourceInfo resourceInfo = null;
+			try
+			{
+				resourceInfo = Application.GetResourceStream(uri);
+			}
+			catch(IOException)
+			{
+				//Not in the build: WPF throws instead of returning null
+			}
 			if(resourceInfo != null)
 				return resourceInfo.Stream;
 
