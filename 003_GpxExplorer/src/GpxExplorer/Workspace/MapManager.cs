@@ -25,6 +25,7 @@ namespace Calririx.GpxExplorer.Workspace
         private CustomWebMapSource selectedSource;
         private IMapProvider provider;
         private double angle;
+        private readonly IMapProjection mercator = new Calririx.Maps.Sources.MercatorProjection();
 
         public MapManager(AreaManager areaManager, ViewInfo view)
         {
@@ -96,8 +97,12 @@ namespace Calririx.GpxExplorer.Workspace
             get { return angle; }
             set
             {
+                double change = value - angle;
                 angle = value;
                 areaManager.MapLayer.Rotation = value;
+                // místo uprostřed pohledu se otočí s mapou a zůstane uprostřed
+                if (areaManager.Area.Layers.Contains(areaManager.MapLayer))
+                    view.SetCenter(MathEx.RotatePointD(view.Center, change));
                 OnPropertyChanged("Angle");
             }
         }
@@ -121,11 +126,10 @@ namespace Calririx.GpxExplorer.Workspace
         /// </summary>
         public Point? Project(GpsCoordinates coordinates)
         {
-            if (provider == null)
-                return null;
-            Point point = provider.Projection.ToInternal(coordinates);
+            Point point = provider == null ? new Point(double.NaN, double.NaN) : provider.Projection.ToInternal(coordinates);
+            // bez platného zdroje se promítá tilingem všech uživatelských zdrojů (sférický Mercator OSM)
             if (double.IsNaN(point.X) || double.IsNaN(point.Y))
-                return null;
+                point = mercator.ToInternal(coordinates);
             return MathEx.RotatePointD(point, Angle);
         }
 
