@@ -31,7 +31,7 @@ namespace Calririx.GpxExplorer.Workspace
             this.data = data;
             this.photoManager = new PhotoManager(data, area);
             this.Sources = new ObservableCollection<ImportSource>();
-            this.watcher.DiskTypesFilter = DiskTypes.Removable | DiskTypes.Network;
+            this.watcher.DiskTypesFilter = DiskTypes.Removable | DiskTypes.Network | DiskTypes.NoRootDirectory;
 
             this.watcher.DiskConnected += (driveInfo) => watcher_NewDiskConnected(driveInfo);
 
@@ -370,7 +370,7 @@ namespace Calririx.GpxExplorer.Workspace
             this.removeObjectCommand = new GenericCommand(RemoveObject);
             this.RemoveVisibleCommand = new GenericCommand(this.RemoveVisible);
             this.RemoveHiddenCommand = new GenericCommand(this.RemoveHidden);
-            this.ImportSampleCommand = new GenericCommand(this.ImportSampleFromRibbon);
+            this.ImportSampleCommand = new GenericCommand(this.ImportSample);
         }
 
         public GenericCommand ImportCommand

@@ -191,6 +191,7 @@ namespace Calririx.GpxExplorer.Workspace
 
 		private void ShowDebugWindow( object arg )
 		{
+			ObjectViewer.ShowDialog( this );
 		}
 
 		private void ShowAboutWindow( object arg )

@@ -131,6 +131,8 @@ namespace Calririx.GpxExplorer.Workspace
                 searchService.SearchedItems.Add(new SearchPositionRequest()
                 {
                     Position = coordinates,
+                    MaxDistance = (Distance)searchService.Configuration.MaxWaypointDistance,
+                    ShowAgainDistance = (Distance)searchService.Configuration.SearchAgainWaypointDistance,
                     Color1 = SearchColor,
                     SearchInGaps = true
                 });
