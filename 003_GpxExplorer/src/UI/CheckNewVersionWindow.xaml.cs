@@ -262,7 +262,7 @@ namespace Calririx.GpxExplorer.UI
 		{
 			WebClient webClient = new WebClient();
 			webClient.Encoding = Encoding.UTF8;
-			string text = webClient.DownloadString("https://updates.example/wikipage?title=VersionCheck");
+			string text = webClient.DownloadString(System.Configuration.ConfigurationManager.AppSettings["NewVersionCheckUrl"]);
 			text = WebUtility.HtmlDecode(text);
 			return text;
 		}
