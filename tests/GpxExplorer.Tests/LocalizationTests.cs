@@ -135,6 +135,7 @@ namespace Calririx.GpxExplorer.Tests
             var provider = new XmlLocalizationDataProvider(null);
             var keys = KeysTheCodeAsksFor().ToList();
             Assert.Contains("questionUseGcGpx", keys);
+            Assert.Contains("mainWindowTitle", keys);
 
             var languages = new StreamReader(resources["localization/availablelanguages.txt"]).ReadToEnd().Split(';')
                 .Select(n => new IsoLanguageName(n)).ToList();
