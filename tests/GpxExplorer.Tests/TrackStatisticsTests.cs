@@ -5,6 +5,9 @@ using Calririx.GpxExplorer.Data.GPX;
 using Calririx.GpxExplorer.ViewModel;
 using Xunit;
 
+// DataItem's property list is static and not for several threads: the test classes that build view models run one by one
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Calririx.GpxExplorer.Tests
 {
     // The per-point statistics, computed by the calculators in the order TrackCalculationHelper runs them.
