@@ -25,8 +25,8 @@ namespace Calririx.CoordinateSystem2D
 
 		public void SetBounds(Point minPoint, Point maxPoint, bool sameXY)
 		{
-			Point lt = TransformBack(minPoint);
-			Point rb = TransformBack(maxPoint);
+			Point lt = Transform(minPoint);
+			Point rb = Transform(maxPoint);
 
 			Point center = new Point(lt.X + (rb.X - lt.X) / 2, lt.Y + (rb.Y - lt.Y) / 2);
 
@@ -49,6 +49,9 @@ namespace Calririx.CoordinateSystem2D
 				zoomX = minZoom;
 				zoomY = minZoom;
 			}
+			// bounds with no width or no height: sameXY took the other axis' zoom, else that axis zooms as a single point does
+			if (double.IsInfinity(zoomX)) zoomX = 1;
+			if (double.IsInfinity(zoomY)) zoomY = 1;
 
 			SetView(center, zoomX, zoomY);
 		}

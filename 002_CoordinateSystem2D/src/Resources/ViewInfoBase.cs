@@ -172,22 +172,22 @@ namespace Calririx.CoordinateSystem2D
 
 		public void SetLeftBottomCorner(Point point, double zoomX, double zoomY)
 		{
-			SetView(point + new Vector(LeftToRight / (zoomX * 2), TopToBottom / (zoomY * 2)), zoomX, zoomY);
+			SetView(point + new Vector(AreaWidthDip / (zoomX * 2), AreaHeightDip / (zoomY * 2)), zoomX, zoomY);
 		}
 
 		public void SetLeftTopCorner(Point point, double zoomX, double zoomY)
 		{
-			SetView(point + new Vector(LeftToRight / 2, -TopToBottom / 2), zoomX, zoomY);
+			SetView(point + new Vector(AreaWidthDip / (zoomX * 2), -AreaHeightDip / (zoomY * 2)), zoomX, zoomY);
 		}
 
 		public void SetRightTopCorner(Point point, double zoomX, double zoomY)
 		{
-			SetView(point + new Vector(-LeftToRight / 2, -TopToBottom / 2), zoomX, zoomY);
+			SetView(point + new Vector(-AreaWidthDip / (zoomX * 2), -AreaHeightDip / (zoomY * 2)), zoomX, zoomY);
 		}
 
 		public void SetRightBottomCorner(Point point, double zoomX, double zoomY)
 		{
-			SetView(point + new Vector(-LeftToRight / 2, TopToBottom / 2), zoomX, zoomY);
+			SetView(point + new Vector(-AreaWidthDip / (zoomX * 2), AreaHeightDip / (zoomY * 2)), zoomX, zoomY);
 		}
 
 		public void SetZoom(double zoom)
