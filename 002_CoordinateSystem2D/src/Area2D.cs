@@ -96,6 +96,7 @@ namespace Calririx.CoordinateSystem2D
 		public Area2D()
 		{
 			View = new ViewInfo(out viewUpdater);
+			SetValue(LayersPropertyKey, new MvvmBase.ObservableCollectionEx<ILayer>());
 		}
 
 		#endregion

@@ -16,6 +16,8 @@ namespace Calririx.CoordinateSystem2D
         {
             drawingContext.DrawRectangle(Background, null, new Rect(0, 0, ActualWidth, ActualHeight));
             var definition = Definition;
+            if (definition == null)
+                return;
             var relativeWidth = ((To - From) / GetWidth());
             var info = definition.GetAxisLabels(From, To, relativeWidth * (this.MinLabelWidth + LabelsMargin * 2));
             double labelFrom = 0;
@@ -232,7 +234,10 @@ namespace Calririx.CoordinateSystem2D
                 oldDef.RedrawRequired -= axis.RenderRequired;
             }
             var definition = e.NewValue as AxisDefinition;
-            definition.RedrawRequired += axis.RenderRequired;
+            if (definition != null)
+            {
+                definition.RedrawRequired += axis.RenderRequired;
+            }
             axis.InvalidateVisual();
         }
 

@@ -90,7 +90,8 @@ namespace Calririx.CoordinateSystem2D.Layers
         internal void ShowImages(IList<IPhoto> images)
         {
             this.photos = images;
-            this.ShowPhoto(0);
+            this.currentPhoto = 0;
+            this.ShowPhoto(this.currentPhoto);
         }
 
         /// <summary>
