@@ -294,7 +294,7 @@ namespace Calririx.CoordinateSystem2D.Layers
         private static void PhotosOrderChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             var layer = sender as PhotosLayer;
-            layer.ViewUpdated();
+            layer.ViewUpdateCompleted();
         }
         
         private static void PhotosChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
@@ -311,6 +311,8 @@ namespace Calririx.CoordinateSystem2D.Layers
                 collectionOld.CollectionChanged -= layer.collectionNew_CollectionChanged;
             }
             
+            foreach (var photo in layer.photos.Keys)
+                layer.RemovePropertyChangedListener(photo);
             layer.photos.Clear();
             layer.canvas.Children.Clear();
             layer.AddPhotos(layer.Photos as System.Collections.IEnumerable);
@@ -340,6 +342,8 @@ namespace Calririx.CoordinateSystem2D.Layers
         {
             if (e.Action == NotifyCollectionChangedAction.Reset)
             {
+                foreach (var photo in this.photos.Keys)
+                    RemovePropertyChangedListener(photo);
                 this.photos.Clear();
                 this.canvas.Children.Clear();
                 return;
@@ -364,6 +368,7 @@ namespace Calririx.CoordinateSystem2D.Layers
                 {
                     this.photos.Remove(item);
                     this.canvas.Children.Remove(itemInternal.Element);
+                    RemovePropertyChangedListener(item);
                 }
             }
             ViewUpdateCompleted();
@@ -394,6 +399,14 @@ namespace Calririx.CoordinateSystem2D.Layers
             PropertyChangedEventManager.AddListener(item, this.thumbnailChangedListener, "Thumbnail");
             PropertyChangedEventManager.AddListener(item, this.rotationChangedListener, "Orientation");
             PropertyChangedEventManager.AddListener(item, this.isVisibleChangedListener, "IsVisible");
+        }
+
+        private void RemovePropertyChangedListener(IPhoto item)
+        {
+            PropertyChangedEventManager.RemoveListener(item, this.positionChangedListener, "Position");
+            PropertyChangedEventManager.RemoveListener(item, this.thumbnailChangedListener, "Thumbnail");
+            PropertyChangedEventManager.RemoveListener(item, this.rotationChangedListener, "Orientation");
+            PropertyChangedEventManager.RemoveListener(item, this.isVisibleChangedListener, "IsVisible");
         }
        
         WeakEventListener positionChangedListener;

@@ -88,8 +88,8 @@ namespace Calririx.CoordinateSystem2D.Layers
 
             if (template != null)
                 child = template.LoadContent() as UIElement;
-            else if (selector != null)
-                child = selector.SelectTemplate(dataContext, container).LoadContent() as UIElement;
+            else if (selector != null && (template = selector.SelectTemplate(dataContext, container)) != null)
+                child = template.LoadContent() as UIElement;
             else
                 return null;
 

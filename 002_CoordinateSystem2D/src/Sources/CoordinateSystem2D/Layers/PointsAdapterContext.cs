@@ -99,11 +99,12 @@ namespace Calririx.CoordinateSystem2D.Layers
 		private FrameworkElement CreateElement(PointInfo point)
 		{
 			FrameworkElement result;
+			DataTemplate selected;
 			if (template != null) {
 				result = template.LoadContent() as FrameworkElement;
 			}
-			else if (templateSelector != null) {
-				result = templateSelector.SelectTemplate(point.DataObject, null).LoadContent() as FrameworkElement;
+			else if (templateSelector != null && (selected = templateSelector.SelectTemplate(point.DataObject, null)) != null) {
+				result = selected.LoadContent() as FrameworkElement;
 			}
 			else {
 				result = new Rectangle {
@@ -144,6 +145,7 @@ namespace Calririx.CoordinateSystem2D.Layers
 				point.Value.Element = CreateElement(point.Value);
 				PointsLayer.SetCustomStyle(point.Value.Element, point.Value.CustomStyle);
 				canvas.Children.Add(point.Value.Element);
+				PlacePoint(point.Value);
 			}
 		}
 		
