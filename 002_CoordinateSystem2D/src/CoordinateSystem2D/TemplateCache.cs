@@ -45,7 +45,7 @@ namespace Calririx.CoordinateSystem2D
         {
             const int MaxTemplatesCount = 5;
             if (loadedTemplates.Count > MaxTemplatesCount)
-                loadedTemplates.RemoveAt(loadedTemplates.Count - 1);
+                loadedTemplates.RemoveAt(0);
         }
     }
 }

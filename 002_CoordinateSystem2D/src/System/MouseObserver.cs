@@ -38,6 +38,7 @@ namespace Calririx.CoordinateSystem2D
             this.element.MouseEnter += new MouseEventHandler(element_MouseEnter);
             this.element.MouseLeave += new MouseEventHandler(element_MouseLeave);
             this.element.MouseWheel += new MouseWheelEventHandler(element_MouseWheel);
+            this.element.Unloaded += delegate { this.tmrToolTip.Stop(); };
             this.moveButton = moveButton;
             this.doubleClickEnabled = waitForDoubleClick;
             this.PrepareToolTipTimer();
@@ -99,6 +100,7 @@ namespace Calririx.CoordinateSystem2D
             if (ToolTipOpen != null && mouseIn)
             {
                 toolTipVisible = true;
+                this.tmrToolTip.Stop();
                 ToolTipOpen(Mouse.GetPosition(element));
             }
         }

@@ -328,7 +328,8 @@ namespace Calririx.CoordinateSystem2D.Layers
 				}
                 		var joinInfo = GetJoinLine(ProjectPoint(points[i], this.view), ProjectPoint(points[i+1], this.view), isFirst, this.DataInfo.Constant);
                 		bool isSet = ProcessNearestPoint(relativePosition, ref resultPoint, ref id, i, joinInfo.Item1, joinInfo.Item2);
-                		isMiddlePoint |= isSet && joinInfo.Item3 != null;
+                		if (isSet)
+                			isMiddlePoint = joinInfo.Item3 != null;
 				if (joinInfo.Item3.HasValue)
                 		{
                     			isSet = ProcessNearestPoint(relativePosition, ref resultPoint, ref id, i, joinInfo.Item2, joinInfo.Item3.Value);
