@@ -67,5 +67,18 @@ namespace Calririx.Maps.Tests
             Assert.Equal(source.UniqueName, copy.UniqueName);
             Assert.Equal(source.GetTileUrl(new TileId(5, 6, 4)), copy.GetTileUrl(new TileId(5, 6, 4)));
         }
+
+        [Fact]
+        public void CustomSourceKeepsTheCaseOfItsAddress()
+        {
+            var source = new CustomWebMapSource();
+            source.SourceNameSerializable = "Local";
+            source.Type = CustomWebMapType.MercatorOSM;
+
+            source.UrlPattern = "http://127.0.0.1/Tiles/{Z}/[X]/${y}.png?apiKey=AbC";
+
+            Assert.Equal("http://127.0.0.1/Tiles/{z}/{x}/{y}.png?apiKey=AbC", source.UrlPattern);
+            Assert.Equal("http://127.0.0.1/Tiles/4/5/6.png?apiKey=AbC", source.GetTileUrl(new TileId(5, 6, 4)).AbsoluteUri);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
+using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using System.Windows;
 using Calririx.Maps.Sources;
@@ -82,7 +83,7 @@ namespace Calririx.Maps
 
         string CorrectPattern(string value)
         {
-            value = value.ToLower();
+            value = Regex.Replace(value, @"(?<=[{\[/])(x|y|z|zoom)(?=[}\]/])|%7b[xyz]%7d", m => m.Value.ToLower(), RegexOptions.IgnoreCase);
             value = value.Replace("${", "{");
             value = value.Replace("/x/", "/{x}/");
             value = value.Replace("/y/", "/{y}/");
