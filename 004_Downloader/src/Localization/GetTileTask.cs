@@ -142,7 +142,18 @@ namespace Calririx.Maps
                 return;
             }
 
-            Complete(ReadBitmap(downloadTask.Data), null);
+            BitmapImage bmp;
+            try
+            {
+                bmp = ReadBitmap(downloadTask.Data);
+            }
+            catch (Exception ex)
+            {
+                Complete(null, ex);
+                return;
+            }
+
+            Complete(bmp, null);
         }
         
         private void OnPropertyChanged(string propertyName)
