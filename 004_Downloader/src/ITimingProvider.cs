@@ -110,7 +110,9 @@ namespace Calririx.Maps
 
         void tickTimer_Elapsed()
         {
-            tickInvocationList(GetTime());
+            var tick = tickInvocationList;
+            if (tick != null)
+                tick(GetTime());
         }
         #endregion
     }

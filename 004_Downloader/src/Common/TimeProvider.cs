@@ -71,7 +71,7 @@ namespace Calririx.Maps
 
         public void UpdateProgress(TimeSpan remainingTime)
         {
-            this.remainingTime = remainingTime;
+            this.RemainingTime = remainingTime;
         }
 
         public void Reset(TicksTime startTime, TicksTime endTime)

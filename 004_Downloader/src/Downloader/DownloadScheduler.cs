@@ -79,8 +79,8 @@ namespace Calririx.Maps.Downloader
 
                     tasks.RemoveWhere(o => o.Task.Uri == toDownload.Uri);
                     nextTask = null;
+                    downloaderWaiting = false;
                 }
-                downloaderWaiting = false;
             }
 
             return ret;
