@@ -278,6 +278,7 @@ namespace Calririx.GpxExplorer.Workspace {
 		}
 
 		private void Process(SearchDateTimeRequest request, TrackVM track) {
+			if(isDisabled) { return; }
 			FindTimeResult result = track.FindTime(request.DateTime, request.SearchInGaps);
 			if(result == null) { return; }
 			var finded = new SearchDateTimeResult(result, request, track);
@@ -287,6 +288,7 @@ namespace Calririx.GpxExplorer.Workspace {
 		}
 
 		private void Process(IPoint point, ISearchablePath path, FindPositionArgs args) {
+			if(isDisabled) { return; }
 			var positionResults = path.FindPosition(point, args);
 			foreach(var positionResult in positionResults) {
 				var finded = new SearchPositionResult(positionResult, point, path);
@@ -357,7 +359,13 @@ namespace Calririx.GpxExplorer.Workspace {
 		public ObservableCollectionEx<SearchRequest> SearchedItems {
 			get { return searchedItems; }
 			set {
+				searchedItems_ItemsRemoved(this, new ItemsEventArgs<SearchRequest>(searchedItems));
+				searchedItems.ItemsAdded -= new EventHandler<ItemsEventArgs<SearchRequest>>(searchedItems_ItemsAdded);
+				searchedItems.ItemsRemoved -= new EventHandler<ItemsEventArgs<SearchRequest>>(searchedItems_ItemsRemoved);
 				searchedItems = value;
+				searchedItems.ItemsAdded += new EventHandler<ItemsEventArgs<SearchRequest>>(searchedItems_ItemsAdded);
+				searchedItems.ItemsRemoved += new EventHandler<ItemsEventArgs<SearchRequest>>(searchedItems_ItemsRemoved);
+				searchedItems_ItemsAdded(this, new ItemsEventArgs<SearchRequest>(searchedItems));
 				OnPropertyChanged("SearchedItems");
 			}
 		}
@@ -387,13 +395,14 @@ namespace Calririx.GpxExplorer.Workspace {
 				if(configuration == null) { throw new ArgumentNullException(); }
 				configuration.Seal();
 				App.Instance.Settings.SearchConfiguration = configuration;
-				if(this.IsDisabled) { return; }
-				RemoveType(typeof(WaypointVM));
-				RemoveType(typeof(LocatedPhoto));
 				photoSearchArgs = configuration.GetPhotoSearchArgs();
 				waypointSearchArgs = configuration.GetWaypointSearchArgs();
-				SearchAllWaypoints();
-				SearchAllPhotos();
+				if(!this.IsDisabled) {
+					RemoveType(typeof(WaypointVM));
+					RemoveType(typeof(LocatedPhoto));
+					SearchAllWaypoints();
+					SearchAllPhotos();
+				}
 				OnPropertyChanged("Configuration");
 			}
 		}

@@ -15,7 +15,7 @@ namespace Calririx.GpxExplorer.Workspace
         public bool SearchInGaps 
         { 
             get { return searchInGaps; } 
-            set { searchInGaps = value; OnPropertyChanged("SearchInGaps"); }
+            set { searchInGaps = value; OnPropertyChanged("SearchInGaps"); OnChanged(); }
         }
 
         private Color color1;
