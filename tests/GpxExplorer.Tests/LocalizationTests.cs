@@ -18,10 +18,11 @@ namespace Calririx.GpxExplorer.Tests
         {
             public Dictionary<string, Dictionary<string, string>> Strings = new Dictionary<string, Dictionary<string, string>>();
             public Dictionary<string, string> Custom = new Dictionary<string, string>();
+            public List<string> SavedLanguages = new List<string>();
 
             public IDictionary<string, string> GetStrings(IsoLanguageName language) { return Strings[(string)language]; }
             public IDictionary<string, string> GetCustomStrings(IsoLanguageName language) { return Custom; }
-            public void UpdateCustomStrings(IsoLanguageName language, IDictionary<string, string> strings) { }
+            public void UpdateCustomStrings(IsoLanguageName language, IDictionary<string, string> strings) { SavedLanguages.Add((string)language); }
             public IsoLanguageName GetNearestAvailableLanguage(IsoLanguageName language)
             {
                 return Strings.ContainsKey((string)language) ? language : new IsoLanguageName("ENG");
@@ -70,6 +71,24 @@ namespace Calririx.GpxExplorer.Tests
             manager.Language = new IsoLanguageName("deu");
             Assert.Equal(new IsoLanguageName("ENG"), manager.Language);
             Assert.Equal("Yes", manager.GetString("yes"));
+        }
+
+        [Fact]
+        public void EditedStringsAreSavedUnderTheLanguageAndProviderTheyWereEditedIn()
+        {
+            var first = Provider();
+            var manager = LocalizationManager.Instance;
+            manager.SetProvider(first);
+            manager.Language = new IsoLanguageName("ENG");
+            manager.Update("yes", "Yeah");
+
+            manager.Language = new IsoLanguageName("CES");
+            Assert.Equal("ENG", first.SavedLanguages.Last());
+
+            var second = Provider();
+            manager.SetProvider(second);
+            Assert.Equal("CES", first.SavedLanguages.Last());
+            Assert.Empty(second.SavedLanguages);
         }
     }
 

@@ -73,7 +73,7 @@ namespace Calririx.GpxExplorer.Localization
                 }
             }
             // remove
-            for (int n = 0; n < windows.Count; n++)
+            for (int n = windows.Count - 1; n >= 0; n--)
             {
                 Window w = windows[n];
                 if (!(from x in Application.Current.Windows.Cast<Window>() where x == w select x).Contains(w))

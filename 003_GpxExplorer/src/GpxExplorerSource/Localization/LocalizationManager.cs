@@ -29,7 +29,6 @@ namespace Calririx.GpxExplorer.Localization
             }
             else 
             {
-                SaveChanges();
                 strings = provider.GetStrings(language);
                 customStrings = provider.GetCustomStrings(language);
             }
@@ -45,6 +44,7 @@ namespace Calririx.GpxExplorer.Localization
         {
             get { return language; }
             set {
+                SaveChanges();
                 SetLanguage(new IsoLanguageName((string)value));
                 LoadStrings();
                 OnPropertyChanged("Language");
@@ -72,6 +72,7 @@ namespace Calririx.GpxExplorer.Localization
             if (provider == null)
                 throw new ArgumentNullException("provider");
 
+            SaveChanges();
             this.provider = provider;
 
             SetLanguage(new IsoLanguageName(GetCurrentLanguage()));

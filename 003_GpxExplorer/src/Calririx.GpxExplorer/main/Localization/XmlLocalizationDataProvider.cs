@@ -45,7 +45,8 @@ namespace Calririx.GpxExplorer.Localization
 					return;
 
 				loaded.Add(currentLoad);
-				currentLoad = new IsoLanguageName(ParseXml(stream, strings).ToUpper());
+				using(stream)
+					currentLoad = new IsoLanguageName(ParseXml(stream, strings).ToUpper());
 			}
 		}
 
@@ -92,7 +93,7 @@ namespace Calririx.GpxExplorer.Localization
 			string baseDir = AppDomain.CurrentDomain.BaseDirectory;
 			string dir = Path.Combine(baseDir, @"Localization\" + fileName);
 			if (File.Exists(dir))
-				return new FileStream(dir, FileMode.Open);
+				return new FileStream(dir, FileMode.Open, FileAccess.Read);
 
 			return null;
 		}
@@ -147,8 +148,9 @@ namespace Calririx.GpxExplorer.Localization
 			StreamResourceInfo resourceInfo = Application.GetResourceStream(uri);
 			if (resourceInfo != null)
 			{
-				StreamReader sr = new StreamReader(resourceInfo.Stream);
-				string content = sr.ReadToEnd();
+				string content;
+				using(StreamReader sr = new StreamReader(resourceInfo.Stream))
+					content = sr.ReadToEnd();
 				string[] available = content.Split(';');
 				return from n in available
 				       let  language = new IsoLanguageName(n)
