@@ -83,8 +83,9 @@ namespace Calririx.GpxExplorer.UI
                 object saLo;
                 bgrp.TryGetValue(bgrp.Items[0], "SearchAgainLimit", out saLo);
 
-                Distance l = Distance.Parser.Parse(lo as string);
-                Distance sal = Distance.Parser.Parse(saLo as string);
+                double l, sal;
+                if (!Distance.Parser.TryParse(lo as string ?? string.Empty, out l) || !Distance.Parser.TryParse(saLo as string ?? string.Empty, out sal))
+                    return new ValidationResult(false, null);
 
                 if (l > sal)
                     return new ValidationResult(false, null);

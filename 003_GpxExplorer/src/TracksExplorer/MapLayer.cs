@@ -78,6 +78,10 @@ namespace Calririx.GpxExplorer
             if (view == null) return;
             if (fullRefresh || Map == null)
             {
+                foreach (TileInfo ti in tiles)
+                {
+                    ti.Destroy();
+                }
                 tiles.Clear();
                 oldTiles.Clear();
                 fullRefresh = false;
@@ -262,7 +266,7 @@ namespace Calririx.GpxExplorer
                 RenderPosition = internalPosition;
                 if (tile.IsCompleted)
                 {
-                    redrawRequest();
+                    tile_Completed(tile, EventArgs.Empty);
                     return;
                 }
                 tile.Completed += tile_Completed;

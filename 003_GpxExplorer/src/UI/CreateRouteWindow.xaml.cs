@@ -171,6 +171,8 @@ namespace Calririx.GpxExplorer.UI
 			{
 				item.IsChecked = true;
 			}
+
+			CalculateDistance();
 		}
 
 		private void Button_Click_5(object sender, RoutedEventArgs e)
@@ -179,6 +181,8 @@ namespace Calririx.GpxExplorer.UI
 			{
 				item.IsChecked = false;
 			}
+
+			CalculateDistance();
 		}
 	}
 }

@@ -39,7 +39,7 @@ namespace Calririx.GpxExplorer.UI
 
 		private void Button_Click_1(object sender, RoutedEventArgs e)
 		{
-			if (string.IsNullOrEmpty(PlaceName) || Validation.GetHasError(positionTxb) || editor.LimitValidationFailed)
+			if (string.IsNullOrEmpty(PlaceName) || Validation.GetHasError(nameTxb) || Validation.GetHasError(positionTxb) || editor.LimitValidationFailed)
 				return;
 
 			App.Instance.Workspace.SearchService.SearchedItems.Add(new SearchPlaceRequest(PlaceName)

@@ -39,7 +39,7 @@ namespace Calririx.GpxExplorer.Workspace
         /// </summary>
         public void SetText(string text)
         {
-            ownText = text;
+            ownText = text.Trim();
             System.Windows.Clipboard.SetText(text);
         }
 

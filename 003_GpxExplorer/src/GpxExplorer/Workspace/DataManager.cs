@@ -99,7 +99,7 @@ namespace Calririx.GpxExplorer.Workspace
         {
             if (this.IsGpsDevice(driveInfo))
             {
-                if (this.Sources.Count > 3)
+                if (this.Sources.Count >= 3)
                 {
                     this.Sources.RemoveAt(0);
                 }
@@ -226,7 +226,10 @@ namespace Calririx.GpxExplorer.Workspace
         private void ImportSample(object arg)
         {
             StreamResourceInfo resource = Application.GetResourceStream(new Uri(@"pack://application:,,,/GpxExplorer;Component/Resources/SampleGPX/" + arg));
-            this.Import(resource.Stream);
+            using (var stream = resource.Stream)
+            {
+                this.Import(stream);
+            }
         }
 
         private void ImportSampleFromRibbon(object arg)

@@ -122,7 +122,14 @@ namespace Calririx.GpxExplorer
                 {
                     if (file.LastAccessTime.AddDays(10) < DateTime.Now)
                     {
-                        file.Delete();
+                        try
+                        {
+                            file.Delete();
+                        }
+                        catch (IOException)
+                        {
+                            // still open in another program; deleted at a later exit
+                        }
                     }
                 }
             }

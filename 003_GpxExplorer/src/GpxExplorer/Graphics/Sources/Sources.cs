@@ -7,7 +7,7 @@ using Calririx.CoordinateSystem2D.Layers;
 
 namespace Calririx.GpxExplorer.Workspace
 {
-    public class PointStyle
+    public class PointStyle : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
         protected void OnPropertyChanged(string propertyName)
