@@ -35,6 +35,7 @@ namespace Calririx.GpxExplorer.Workspace {
 			searchedItems.ItemsAdded += new EventHandler<ItemsEventArgs<SearchRequest>>(searchedItems_ItemsAdded);
 			searchedItems.ItemsRemoved += new EventHandler<ItemsEventArgs<SearchRequest>>(searchedItems_ItemsRemoved);
 			this.Configuration = App.Instance.Settings.SearchConfiguration;
+			RemoveAll();
 			SearchAll();
 			AddHandlers(model);
 			CreateCommands();
