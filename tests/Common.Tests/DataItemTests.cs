@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using Calririx.MVVM;
 using Xunit;
@@ -20,6 +21,34 @@ namespace Calririx.Common.Tests
             public string Name { get { return GetWatchedProperty<string>("Name"); } set { SetWatchedProperty("Name", value); } }
             public Item Child { get { return GetWatchedProperty<Item>("Child"); } set { SetWatchedProperty("Child", value); } }
             public ObservableCollectionEx<Item> Children { get { return GetWatchedProperty<ObservableCollectionEx<Item>>("Children"); } }
+        }
+
+        class Source : INotifyPropertyChanged
+        {
+            public event PropertyChangedEventHandler PropertyChanged;
+        }
+
+        class FirstWrapper : Wrapper<Source>
+        {
+            static FirstWrapper() { WrapProperty(new PropertyWrapperInfo<Source>("Part", s => s, null, o => "first", true)); }
+            public FirstWrapper(Source source) : base(source) { }
+            public object Part { get { return GetWrapper("Part"); } }
+        }
+
+        class SecondWrapper : Wrapper<Source>
+        {
+            static SecondWrapper() { WrapProperty(new PropertyWrapperInfo<Source>("Part", s => s, null, o => "second", true)); }
+            public SecondWrapper(Source source) : base(source) { }
+            public object Part { get { return GetWrapper("Part"); } }
+        }
+
+        [Fact]
+        public void WrappersOfOneTypeGetOnlyTheirOwnWrappedProperties()
+        {
+            var source = new Source();
+
+            Assert.Equal("first", new FirstWrapper(source).Part);
+            Assert.Equal("second", new SecondWrapper(source).Part);
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace Calririx.MVVM
 {
@@ -13,10 +15,17 @@ namespace Calririx.MVVM
     /// <typeparam name="T">Type of the wrapped object</typeparam>
     public class Wrapper<T> : DataItem, IWrapper<T>, IWrapper where T : INotifyPropertyChanged
     {
-        static List<PropertyWrapperInfo<T>> wrappersInfo = new List<PropertyWrapperInfo<T>>();
+        // Item1: the class whose static constructor wrapped the property; its instances (and those of its subclasses) get the wrapper
+        static List<Tuple<Type, PropertyWrapperInfo<T>>> wrappersInfo = new List<Tuple<Type, PropertyWrapperInfo<T>>>();
+        [MethodImpl(MethodImplOptions.NoInlining)]
         protected static void WrapProperty(PropertyWrapperInfo<T> wrapperInfo)
         {
-            wrappersInfo.Add(wrapperInfo);
+            wrappersInfo.Add(Tuple.Create(new StackFrame(1).GetMethod().DeclaringType, wrapperInfo));
+        }
+
+        IEnumerable<PropertyWrapperInfo<T>> WrappersInfo
+        {
+            get { return wrappersInfo.Where(w => w.Item1.IsInstanceOfType(this)).Select(w => w.Item2); }
         }
 
         /// <summary>
@@ -38,7 +47,7 @@ namespace Calririx.MVVM
         {
             this.source = sourceObject;
             sourceObject.PropertyChanged += sourceObject_PropertyChanged;
-            foreach (var item in wrappersInfo)
+            foreach (var item in WrappersInfo)
             {
                 wrappers.Add(item.PropertyName, this.CreateWrapper(item));
             }
@@ -59,7 +68,7 @@ namespace Calririx.MVVM
             this.ReleaseWrapper(oldValue);
             wrappers[name] = wrapper;
             this.StartWatchingObject(name, wrapper);
-            var property = wrappersInfo.Where(w => w.PropertyName == name).First();
+            var property = WrappersInfo.Where(w => w.PropertyName == name).First();
             property.Setter(source, wrapper.GetWrappedObjectUntyped());
             this.OnChanged(new ChangedEventArgs(this, this.GetPropertyInfo(name), oldValue, wrapper));
             this.OnPropertyChanged(name);
@@ -87,7 +96,7 @@ namespace Calririx.MVVM
 
         private object CreateWrapper(string p)
         {
-            return this.CreateWrapper(wrappersInfo.Where(w => w.PropertyName == p).First());
+            return this.CreateWrapper(WrappersInfo.Where(w => w.PropertyName == p).First());
         }
 
         private object CreateWrapper(PropertyWrapperInfo<T> propertyWrapperInfo)
