@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
@@ -31,6 +32,25 @@ namespace Calririx.Common.Tests
         }
 
         [Fact]
+        public void CsvWriterDoublesQuotesInsideAField()
+        {
+            var path = Path.GetTempFileName();
+            try
+            {
+                using (var writer = new CsvWriter(path))
+                {
+                    writer.WriteHeader("Name");
+                    writer.Write("The \"Old\" Mill");
+                }
+                Assert.Equal("\"The \"\"Old\"\" Mill\"", File.ReadAllLines(path)[1]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void CsvWriterNeedsAHeaderFirst()
         {
             var path = Path.GetTempFileName();
@@ -46,6 +66,53 @@ namespace Calririx.Common.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        class Named
+        {
+            private string name;
+            public Named() { }
+            public Named(string name) { this.name = name; }
+            public string Name { get { return name; } }
+        }
+
+        class Place : Named
+        {
+            public Place() { }
+            public Place(string name) : base(name) { }
+        }
+
+        struct Holder
+        {
+            public List<int> Items;
+        }
+
+        [Fact]
+        public void DeepCloneCopiesJaggedAndMultiDimensionalArrays()
+        {
+            var jagged = new[] { new[] { 1, 2 }, new[] { 3 } };
+            var jaggedClone = DeepClone.Clone(jagged);
+            Assert.Equal(jagged, jaggedClone);
+            Assert.NotSame(jagged[0], jaggedClone[0]);
+
+            var grid = new[,] { { 1, 2 }, { 3, 4 } };
+            Assert.Equal(grid, DeepClone.Clone(grid));
+        }
+
+        [Fact]
+        public void DeepCloneCopiesPrivateFieldsOfTheBaseClass()
+        {
+            Assert.Equal("Mill", DeepClone.Clone(new Place("Mill")).Name);
+        }
+
+        [Fact]
+        public void DeepCloneCopiesWhatAStructRefersTo()
+        {
+            var holder = new Holder { Items = new List<int> { 1 } };
+            var clone = DeepClone.Clone(holder);
+
+            Assert.Equal(holder.Items, clone.Items);
+            Assert.NotSame(holder.Items, clone.Items);
         }
 
         [Fact]

@@ -27,13 +27,13 @@ namespace Calririx.Common
             if (obj == null) return null;
 
             Type objT = obj.GetType();
-            if (objT.IsValueType || objT == typeof(string))
+            if (objT.IsPrimitive || objT.IsEnum || objT == typeof(string))
                 return obj;
 
             if (objT.IsArray)
                 return cloneArray(obj, circular);
 
-            if (objT.IsClass)
+            if (objT.IsClass || objT.IsValueType)
                 return cloneObject(obj, circular);
 
             throw new ArgumentException("Unknown type");
@@ -53,7 +53,10 @@ namespace Calririx.Common
             object tempObj = Activator.CreateInstance(obj.GetType());
             AddCloned(circular, obj, tempObj);
 
-            FieldInfo[] fields = objT.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            // each class in the hierarchy gives its own fields, as the private ones of a base class are not returned by the derived type
+            List<FieldInfo> fields = new List<FieldInfo>();
+            for (Type t = objT; t != null; t = t.BaseType)
+                fields.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly));
             foreach (FieldInfo f in fields)
             {
                 object original = f.GetValue(obj);
@@ -78,32 +81,39 @@ namespace Calririx.Common
             object eq = GetCloned(circular, obj);
             if (eq != null) return eq;
 
-            Type objT = obj.GetType();
-            string elemTypeString = objT.FullName.Replace("[]", string.Empty);
-            Type elementType = Type.GetType(elemTypeString + ", " + objT.Assembly.FullName);
             Array arrayObj = obj as Array;
-            Array cloned = Array.CreateInstance(elementType, arrayObj.Length);
+            Array cloned = (Array)arrayObj.Clone();   // same element type, dimensions and bounds
 
             AddCloned(circular, obj, cloned);
+            int[] index = new int[arrayObj.Rank];
             for (int i = 0; i < arrayObj.Length; ++i)
             {
-                object arrayObject = arrayObj.GetValue(i);
+                int rest = i;
+                for (int d = index.Length - 1; d >= 0; --d)
+                {
+                    index[d] = arrayObj.GetLowerBound(d) + rest % arrayObj.GetLength(d);
+                    rest /= arrayObj.GetLength(d);
+                }
+                object arrayObject = arrayObj.GetValue(index);
                 if (arrayObject != null)
                 {
                     object cl = Clone(arrayObject, circular);
-                    cloned.SetValue(cl, i);
+                    cloned.SetValue(cl, index);
                 }
             }
             return Convert.ChangeType(cloned, obj.GetType());
         }
 
+        // a boxed value (struct) is never met again by reference, so it is neither kept nor looked for
         private static void AddCloned(List<Tuple<object, object>> circular, object obj, object clone)
         {
-            circular.Add(new Tuple<object, object>(obj, clone));
+            if (!obj.GetType().IsValueType)
+                circular.Add(new Tuple<object, object>(obj, clone));
         }
 
         private static object GetCloned(List<Tuple<object, object>> circular, object obj)
         {
+            if (obj.GetType().IsValueType) return null;
             foreach (Tuple<object, object> t in circular)
                 if (object.ReferenceEquals(t.Item1, obj))
                     return t.Item2;

@@ -35,7 +35,7 @@ namespace Calririx.Common
             for (var i = 0; i < headers.Length; i++)
             {
                 string s = headers[i];
-                writer.Write(String.Format("\"{0}\"", s));
+                writer.Write(String.Format("\"{0}\"", s?.Replace("\"", "\"\"")));
 
                 if (headers.Length != i + 1)
                 {
@@ -58,7 +58,7 @@ namespace Calririx.Common
                 throw new ArgumentException("Funkci WriteLIne musí být předán stejný počet hodnot, jaký byl předán funkci WriteHeaders");
             }
 
-            WriteValues(values.Select((object v) => v.ToString()).ToArray());
+            WriteValues(values.Select((object v) => v?.ToString()).ToArray());
         }
 
         public void Dispose()
