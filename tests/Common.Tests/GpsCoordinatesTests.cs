@@ -48,6 +48,33 @@ namespace Calririx.Common.Tests
         }
 
         [Fact]
+        public void LowerCaseSouthAndWestLetterGiveNegativeValues()
+        {
+            var c = GpsCoordinates.Parse("s 33.5° w 151.25°");
+
+            Assert.Equal(-33.5, c.LatTotalDegree, 9);
+            Assert.Equal(-151.25, c.LonTotalDegree, 9);
+        }
+
+        [Fact]
+        public void DecimalCommaIsNoThousandsSeparatorInAnyCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+                var c = GpsCoordinates.Parse("50,0755° 14,4378°");
+
+                Assert.Equal(50.0755, c.LatTotalDegree, 9);
+                Assert.Equal(14.4378, c.LonTotalDegree, 9);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void RejectsTextThatIsNoCoordinate()
         {
             GpsCoordinates c;

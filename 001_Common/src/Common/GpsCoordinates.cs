@@ -257,8 +257,8 @@ namespace Calririx.Common
             double min2 = ToDbl(match, "M2");
             double sec2 = ToDbl(match, "S2");
 
-            bool south = (hemisphere1 == South.ToString() || hemisphere1 == "-");
-            bool west = (hemisphere2 == West.ToString() || hemisphere2 == "-");
+            bool south = (string.Equals(hemisphere1, South.ToString(), StringComparison.OrdinalIgnoreCase) || hemisphere1 == "-");
+            bool west = (string.Equals(hemisphere2, West.ToString(), StringComparison.OrdinalIgnoreCase) || hemisphere2 == "-");
 
             var value = new GpsCoordinates(deg1, min1, sec1, deg2, min2, sec2, south, west);
             return value;
@@ -271,8 +271,8 @@ namespace Calririx.Common
             if (string.IsNullOrEmpty(group.Value)) return 0;
 
             double parsed;
-            if (!double.TryParse(group.Value, out parsed)
-                && !double.TryParse(group.Value, NumberStyles.Any, CultureInfo.InvariantCulture, out parsed)) return 0;
+            if (!double.TryParse(group.Value, NumberStyles.Float, CultureInfo.CurrentCulture, out parsed)
+                && !double.TryParse(group.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out parsed)) return 0;
             return parsed;
         }
 
