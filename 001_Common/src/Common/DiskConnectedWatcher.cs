@@ -4,7 +4,7 @@ using System.Management;
 
 namespace Calririx.Common
 {
-    public class DiskConnectedWatcher
+    public class DiskConnectedWatcher : IDisposable
     {
         private ManagementEventWatcher watcherConnect;
         private ManagementEventWatcher watcherDisconnect;
@@ -32,13 +32,23 @@ namespace Calririx.Common
             watcherDisconnect.Dispose();
         }
 
+        /// <summary>
+        /// Stops watching the disks
+        /// </summary>
+        public void Dispose()
+        {
+            AppDomain.CurrentDomain.ProcessExit -= CurrentDomain_ProcessExit;
+            CurrentDomain_ProcessExit(this, EventArgs.Empty);
+        }
+
 
         private void Disconnected(object sender, EventArrivedEventArgs e)
         {
             var disk = e.NewEvent.Properties["TargetInstance"].Value as ManagementBaseObject;
             var drive = new DriveInfo(disk.Properties["Name"].Value.ToString());
 
-            if (((int)Math.Pow(2, (int)drive.DriveType) & (int)diskTypes) > 0)
+            // the drive is gone (its DriveInfo says NoRootDirectory); the removed instance still tells its type, numbered as DriveType
+            if (((int)Math.Pow(2, Convert.ToInt32(disk.Properties["DriveType"].Value)) & (int)diskTypes) > 0)
                 if (DiskDisconnected != null)
                     DiskDisconnected.Invoke(drive);
         }
