@@ -38,7 +38,7 @@ namespace Calririx.Common.UI
                 input = input.Substring(1, input.Length - 1);
             }
 
-            if (input.Last() == '%')
+            if (input.LastOrDefault() == '%')
             {
                 relative = true;
                 input = input.Substring(0, input.Length - 1);

@@ -141,7 +141,7 @@ namespace Calririx.Common.UI
         public double RealFontSize
         {
             get { return (double)GetValue(RealFontSizePropertyKey.DependencyProperty); }
-            set { SetValue(RealFontSizePropertyKey.DependencyProperty, value); }
+            private set { SetValue(RealFontSizePropertyKey, value); }
         }
 
         /// <summary>

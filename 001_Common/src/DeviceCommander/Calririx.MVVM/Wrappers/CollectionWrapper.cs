@@ -137,7 +137,9 @@ namespace Calririx.MVVM
                 wrapped[startingIndex] = adding;
                 OnItemRemoved(r);
                 OnItemAdded(adding);
-                return new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, adding, r, startingIndex);
+                var replaced = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, adding, r, startingIndex);
+                adding = default(TWrapper);
+                return replaced;
             }
 
             List<TWrapper> added = new List<TWrapper>();
