@@ -21,7 +21,7 @@ namespace Calririx.GpxExplorer.Computing
             if (lastWithTime == null)
                 return;
          
-            if (lastWithTime.SpeedJoined.IsUnset)
+            if (lastWithTime.SpeedJoined.IsUnset || point.SpeedJoined.IsUnset)
                 return;
 
             if (!point.DurationJoined.HasValue)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Calririx.Common;
 using Calririx.GpxExplorer.Computing;
 using Calririx.GpxExplorer.Data.GPX;
@@ -84,6 +85,36 @@ namespace Calririx.GpxExplorer.Tests
             Assert.True(p2.Slope.IsUnavailable);
             Assert.True(p2.Acceleration.IsUnavailable);
             Assert.True(p2.DurationDelta.IsUnavailable);
+        }
+
+        [Fact]
+        public void PointWithThePreviousPointsTimeHasNoSpeedOrVerticalSpeed()
+        {
+            var p1 = Point(0, 0, 100);
+            var p2 = Point(100, 10, 110);
+            var p3 = Point(200, 10, 120);
+            var p4 = Point(300, 20, 130);
+            Calculate(null, false, p1);
+            Calculate(p1, true, p2);
+            Calculate(p2, true, p3);
+            Calculate(p3, true, p4);
+
+            Assert.True(p3.Speed.IsUnset);
+            Assert.True(p3.VerticalSpeed.IsUnset);
+            Assert.True(p2.Acceleration.IsUnset);
+            Assert.Equal(10, (double)p4.Speed.Value, 6);
+            Assert.Equal(1, (double)p4.VerticalSpeed.Value, 6);
+        }
+
+        [Fact]
+        public void AverageOfPointsSpanningNoRangeIsNotTaken()
+        {
+            var p = VirtualTrackPoint.CreateFirst();
+            p.Elevation = p.Rised = p.Fallen = p.RisedJoined = p.FallenJoined = (Distance)0;
+            Func<ITrackPoint, double> byDistance = t => t.DistanceJoined.GetDoubleValue();
+
+            Assert.Null(VirtualTrackPoint.GetAvgPoint(new List<ITrackPoint> { p }, byDistance));
+            Assert.Null(VirtualTrackPoint.GetAvgPoint(new List<ITrackPoint> { p, p }, byDistance));
         }
 
         [Fact]

@@ -165,6 +165,8 @@ namespace Calririx.GpxExplorer.Computing
         public static VirtualTrackPoint GetAvgPoint(IList<ITrackPoint> points, Func<ITrackPoint, double> xValueSelector)
         {
             double sumDis = xValueSelector(points.Last()) - xValueSelector(points.First());
+            // the points span no x range, so there is nothing to average over
+            if (sumDis == 0) return null;
             double avgDis = 0;
             double avgDisJoined = 0;
             double avgDur = 0;

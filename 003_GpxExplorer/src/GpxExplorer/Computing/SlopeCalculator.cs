@@ -12,7 +12,8 @@ namespace Calririx.GpxExplorer.Computing
     {
       if (lastWithHeight != null)
       {
-        if (point.Elevation.HasValue)
+        // points at the same distance give no slope: it is unset, as at the first point with elevation
+        if (point.Elevation.HasValue && point.DistanceJoined.Value != lastWithHeight.DistanceJoined.Value)
         {
           double elevationDifference = (double)point.Elevation.Value - (double)lastWithHeight.Elevation.Value;
           Slope slope = (Slope)(elevationDifference / ((double)point.DistanceJoined.Value - (double)lastWithHeight.DistanceJoined.Value));

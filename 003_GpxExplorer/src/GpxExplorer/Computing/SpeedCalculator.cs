@@ -7,7 +7,8 @@ namespace Calririx.GpxExplorer.Computing
     {
         public static void Calculate(ITrackPoint lastWithTime, bool isLastInSegment, ITrackPoint point)
         {
-            if (lastWithTime != null && point.DurationJoined.HasValue)
+            // two points with the same time give no speed: it is unset, as at a track's first point
+            if (lastWithTime != null && point.DurationJoined.HasValue && point.DurationJoined.Value != lastWithTime.DurationJoined.Value)
             {
                 double speed = ((double)point.DistanceJoined.Value - (double)lastWithTime.DistanceJoined.Value)
                     / (point.DurationJoined.Value - lastWithTime.DurationJoined.Value).TotalSeconds;

@@ -212,7 +212,8 @@ namespace Calririx.GpxExplorer.Workspace
             // reseni bodu bez hodnoty, nevim, jak je lepe
             // medodou je nastavit barvu prvniho firenu bodu vyplnovanemu bodu, nebo jako nasledujiciho, nebo nevim jak jinak
             // toto je typ vypoctu, kdy se pouziva hodnota nasledujiciho bodu
-            if (attrValue.State == AttributeValueState.ValueUnset && HighlightedAttribute.Type == TrackPointAttributeType.Type2 && next != null)
+            if (attrValue.State == AttributeValueState.ValueUnset && HighlightedAttribute.Type == TrackPointAttributeType.Type2 && next != null
+                && next.GetAttributeValue(HighlightedAttribute, includeGaps).HasValue)
                 return next.GetAttributeValue(HighlightedAttribute, includeGaps).Value;
             else if (attrValue.HasValue) return attrValue.Value;
             else return null;

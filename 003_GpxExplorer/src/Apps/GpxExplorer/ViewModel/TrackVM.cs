@@ -367,7 +367,7 @@ namespace Calririx.GpxExplorer.ViewModel
 				if (points != null) {
 					if (prevRes == null) prevRes = FindTrackPoint(from + step * i, attribute, joined);
 					VirtualTrackPoint avgPoint = VirtualTrackPoint.GetAvgPoint(points, attribute.GetSelector(joined));
-					avgPoints.Add(avgPoint);
+					if (avgPoint != null) avgPoints.Add(avgPoint);
 				}
 			}
 			ITrackPoint previousPoint;
@@ -521,7 +521,8 @@ namespace Calririx.GpxExplorer.ViewModel
 							DateTime date = dateTimes[timeNumber];
 							if (date < prevPoint.Source.Time.Value) { continue; }
 							if (date > point.Source.Time.Value) { break; }
-							double par = ((date - prevPoint.Source.Time.Value).TotalSeconds
+							//body se stejnym casem: hledany cas je primo v predchozim bode
+							double par = point.Source.Time.Value == prevPoint.Source.Time.Value ? 0 : ((date - prevPoint.Source.Time.Value).TotalSeconds
 								/ (point.Source.Time.Value - prevPoint.Source.Time.Value).TotalSeconds);
 							ret[dateTimes[timeNumber]] = new FindTimeResult(prevPoint, point, par);
 						}

@@ -12,7 +12,9 @@ namespace Calririx.GpxExplorer.Computing
             )
         {
 
-            if (lastWithTimeHeight != null && point.DurationJoined.HasValue && point.Elevation.HasValue)
+            // dva body se stejným časem rychlost nedávají, hodnota se označí jako nezjištěná jako u prvního bodu
+            if (lastWithTimeHeight != null && point.DurationJoined.HasValue && point.Elevation.HasValue
+                && point.DurationJoined.Value != lastWithTimeHeight.DurationJoined.Value)
             {
                 double speed;
                 speed = ((double)point.Elevation.Value - (double)lastWithTimeHeight.Elevation.Value) 
