@@ -191,6 +191,16 @@ namespace Calririx.GpxExplorer.Tests
         }
 
         [Fact]
+        public void Gpx10CacheLogWaypointCanBeCleared()
+        {
+            var log = new cacheLogsLog1_0 { log_wpt = new cacheLogsLogLog_wpt1_0() };
+
+            log.log_wpt = null;
+
+            Assert.Null(log.log_wpt);
+        }
+
+        [Fact]
         public void GeocacheInfoAddedToAWaypointIsExportedAndReadBack()
         {
             foreach (bool geocaching in new[] { false, true })

@@ -47,10 +47,10 @@ namespace Calririx.GpxExplorer.Data.ImportExport
 				}
 			};
 			var serializerNamespaces = new XmlSerializerNamespaces();
-			serializerNamespaces.Add( "groundspeak", "http://www.groundspeak.com/cache/1/1" );
+			serializerNamespaces.Add( "groundspeak11", "http://www.groundspeak.com/cache/1/1" );
 			serializerNamespaces.Add( "groundspeak", "http://www.groundspeak.com/cache/1/0" );
-			serializerNamespaces.Add( "gpxx", "http://www.garmin.com/xmlschemas/GpxExtensions/v1" );
-			serializerNamespaces.Add( "gpxx", "http://www.garmin.com/xmlschemas/GpxExtensions/v2" );
+			serializerNamespaces.Add( "gpxx1", "http://www.garmin.com/xmlschemas/GpxExtensions/v1" );
+			serializerNamespaces.Add( "gpxx2", "http://www.garmin.com/xmlschemas/GpxExtensions/v2" );
 			serializerNamespaces.Add( "gpxx", "http://www.garmin.com/xmlschemas/GpxExtensions/v3" );
 			XmlSerializer serializer;
 			if( SerializationOptions.GpxVersion == GpxVersion.v1_1 )

@@ -426,6 +426,8 @@ namespace Calririx.GpxExplorer.ViewModel
 			{
 				flag = value;
 				OnPropertyChanged("Flag");
+				OnPropertyChanged("DistanceDelta");
+				OnPropertyChanged("Azimuth");
 			}
 		}
 

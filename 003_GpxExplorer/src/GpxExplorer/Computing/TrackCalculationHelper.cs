@@ -283,10 +283,10 @@ namespace Calririx.GpxExplorer.Computing
             double diffJoined = point.DistanceJoined.GetDoubleValue() - last.DistanceJoined.GetDoubleValue();
             double durDiffJoined = point.DurationJoined.GetDoubleValue() - last.DurationJoined.GetDoubleValue();
             double durDiff = point.Duration.GetDoubleValue() - last.Duration.GetDoubleValue();
-            for (int i = last.SegmentNumber; i < point.SegmentNumber; i++)
+            for (int i = last.SegmentNumber; i <= point.SegmentNumber; i++)
             {
                 TrackSegmentVM seg = segments[i];
-                for (int j = last.NumberInSegment; j <= seg.Points.Count; j++)
+                for (int j = (i == last.SegmentNumber) ? last.NumberInSegment : 0; j < seg.Points.Count; j++)
                 {
                     if (i == last.SegmentNumber && j == last.NumberInSegment) continue;
                     if (i == point.SegmentNumber && j == point.NumberInSegment) break;

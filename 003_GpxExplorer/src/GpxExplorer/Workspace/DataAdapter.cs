@@ -164,8 +164,10 @@ namespace Calririx.GpxExplorer.Workspace
                     point = points[i];
                     if (i > 0) previous = points[i - 1];
                     else if (s > 0 && IncludeGaps) previous = segs[s - 1].Points.Last();
+                    else previous = null;
                     if (i < points.Count - 1) next = points[i + 1];
                     else if (s < segs.Count - 1 && includeGaps) next = segs[s+1].Points.First();
+                    else next = null;
 
                     double? z = GetZValue(track, previous, point, next); // zpracovani barvy
 

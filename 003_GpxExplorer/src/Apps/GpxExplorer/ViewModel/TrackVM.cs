@@ -338,7 +338,7 @@ namespace Calririx.GpxExplorer.ViewModel
 			IEnumerable<TrackPointVM> points = GetPoints(
 				fromResult.PreviousPoint.SegmentNumber, fromResult.PreviousPoint.NumberInSegment,
 				toResult.PreviousPoint.SegmentNumber, toResult.PreviousPoint.NumberInSegment,
-				false, false);
+				false, true);
 
 			List<ITrackPoint> ret = new List<ITrackPoint>();
 
@@ -467,6 +467,10 @@ namespace Calririx.GpxExplorer.ViewModel
 				}
 				previousPoint = currentPoint;
 				prevValue = previousPoint.GetAttributeValue(attribute, joined).GetDoubleValue();
+			}
+			//hodnota posledniho bodu je take nalezena, a to v nem samotnem
+			if (prevValue == value) {
+				return new FindTrackPointResult(previousPoint, 0, false);
 			}
 			return null;
 		}

@@ -524,7 +524,7 @@ namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses
                 return new cacheLogsLogLog_wpt1_0(this.data.log_wpt);
             }
             set {
-                this.data.log_wpt = value.WrappedData;
+                this.data.log_wpt = value == null ? null : value.WrappedData;
             }
         }
         
