@@ -164,8 +164,10 @@ namespace Calririx.GpxExplorer.Workspace
                     point = points[i];
                     if (i > 0) previous = points[i - 1];
                     else if (s > 0 && IncludeGaps) previous = segs[s - 1].Points.Last();
+                    else previous = null;
                     if (i < points.Count - 1) next = points[i + 1];
                     else if (s < segs.Count - 1 && includeGaps) next = segs[s+1].Points.First();
+                    else next = null;
 
                     double? z = GetZValue(track, previous, point, next); // zpracovani barvy
 
@@ -212,7 +214,8 @@ namespace Calririx.GpxExplorer.Workspace
             // reseni bodu bez hodnoty, nevim, jak je lepe
             // medodou je nastavit barvu prvniho firenu bodu vyplnovanemu bodu, nebo jako nasledujiciho, nebo nevim jak jinak
             // toto je typ vypoctu, kdy se pouziva hodnota nasledujiciho bodu
-            if (attrValue.State == AttributeValueState.ValueUnset && HighlightedAttribute.Type == TrackPointAttributeType.Type2 && next != null)
+            if (attrValue.State == AttributeValueState.ValueUnset && HighlightedAttribute.Type == TrackPointAttributeType.Type2 && next != null
+                && next.GetAttributeValue(HighlightedAttribute, includeGaps).HasValue)
                 return next.GetAttributeValue(HighlightedAttribute, includeGaps).Value;
             else if (attrValue.HasValue) return attrValue.Value;
             else return null;
