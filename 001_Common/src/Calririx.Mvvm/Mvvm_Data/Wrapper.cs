@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
@@ -17,10 +16,13 @@ namespace Calririx.MVVM
     {
         // Item1: the class whose static constructor wrapped the property; its instances (and those of its subclasses) get the wrapper
         static List<Tuple<Type, PropertyWrapperInfo<T>>> wrappersInfo = new List<Tuple<Type, PropertyWrapperInfo<T>>>();
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected static void WrapProperty(PropertyWrapperInfo<T> wrapperInfo)
         {
-            wrappersInfo.Add(Tuple.Create(new StackFrame(1).GetMethod().DeclaringType, wrapperInfo));
+            // that class holds the getter written in its static constructor (a lambda is compiled into a class nested in it)
+            Type owner = wrapperInfo.Getter.Method.DeclaringType;
+            while (owner.IsNested && owner.IsDefined(typeof(CompilerGeneratedAttribute), false))
+                owner = owner.DeclaringType;
+            wrappersInfo.Add(Tuple.Create(owner, wrapperInfo));
         }
 
         IEnumerable<PropertyWrapperInfo<T>> WrappersInfo
