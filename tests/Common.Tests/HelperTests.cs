@@ -20,29 +20,11 @@ namespace Calririx.Common.Tests
                 {
                     writer.WriteHeader("Name", "Lat");
                     writer.Write("A", 50);
+                    writer.Write("The \"Old\" Mill", 1);
                     Assert.Throws<ArgumentException>(() => writer.Write("B"));
                     Assert.Throws<InvalidOperationException>(() => writer.WriteHeader("X"));
                 }
-                Assert.Equal(new[] { "\"Name\";\"Lat\"", "\"A\";\"50\"" }, File.ReadAllLines(path));
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-        }
-
-        [Fact]
-        public void CsvWriterDoublesQuotesInsideAField()
-        {
-            var path = Path.GetTempFileName();
-            try
-            {
-                using (var writer = new CsvWriter(path))
-                {
-                    writer.WriteHeader("Name");
-                    writer.Write("The \"Old\" Mill");
-                }
-                Assert.Equal("\"The \"\"Old\"\" Mill\"", File.ReadAllLines(path)[1]);
+                Assert.Equal(new[] { "\"Name\";\"Lat\"", "\"A\";\"50\"", "\"The \"\"Old\"\" Mill\";\"1\"" }, File.ReadAllLines(path));
             }
             finally
             {
