@@ -127,7 +127,7 @@ namespace Calririx.GpxExplorer.Tests
         static IEnumerable<string> KeysTheCodeAsksFor()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "003_GpxExplorer")))
+            while (!Directory.Exists(Path.Combine(dir.FullName, "GpxExplorer")))
                 dir = dir.Parent;
             var patterns = new[]
             {
@@ -135,7 +135,7 @@ namespace Calririx.GpxExplorer.Tests
                 new Regex(@"\{\w+:Loc(?:Extension)?\s+(?:Key=)?([\w.]+)")
             };
             var keys = new HashSet<string>(Enum.GetNames(typeof(TrackPointAttribute)).Select(a => "graph" + a));
-            foreach (var file in Directory.GetFiles(Path.Combine(dir.FullName, "003_GpxExplorer"), "*.*", SearchOption.AllDirectories)
+            foreach (var file in Directory.GetFiles(Path.Combine(dir.FullName, "GpxExplorer"), "*.*", SearchOption.AllDirectories)
                          .Where(f => f.EndsWith(".cs") || f.EndsWith(".xaml")))
             {
                 string text = File.ReadAllText(file);
