@@ -28,7 +28,7 @@ namespace Calririx.Common.UI
 
         public object Object
         {
-            get { return (object)GetValue(ObjectProperty); }
+            get { return GetValue(ObjectProperty); }
             set { SetValue(ObjectProperty, value); }
         }
 

@@ -25,13 +25,13 @@ namespace Calririx.Common.ValueTypes
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
 		{
 			if (typeof(T) == typeof(Acceleration))
-				return (Acceleration)(double)Acceleration.Parser.Parse((string)value);
+				return (Acceleration)Acceleration.Parser.Parse((string)value);
 
 			if (typeof(T) == typeof(Azimuth))
-				return (Azimuth)(double)Azimuth.Parser.Parse((string)value);
+				return (Azimuth)Azimuth.Parser.Parse((string)value);
 
 			if (typeof(T) == typeof(Distance))
-				return (Distance)(double)Distance.Parser.Parse((string)value);
+				return (Distance)Distance.Parser.Parse((string)value);
 
 			if (typeof(T) == typeof(GpsCoordinates))
 			{
@@ -42,10 +42,10 @@ namespace Calririx.Common.ValueTypes
 			}
 
 			if (typeof(T) == typeof(Speed))
-				return (Speed)(double)Speed.Parser.Parse((string)value);
+				return (Speed)Speed.Parser.Parse((string)value);
 
 			if (typeof(T) == typeof(Slope))
-				return (Slope)(double)Slope.Parser.Parse((string)value);
+				return (Slope)Slope.Parser.Parse((string)value);
 
 			throw new Exception("Nepodporovaný typ ke konverzi.");
 		}
