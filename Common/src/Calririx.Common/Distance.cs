@@ -87,8 +87,7 @@ namespace Calririx.Common
         /// <returns>Retezec s jednotkou</returns>
         public override string ToString()
         {
-            var du = UnitsSettings.Instance.Distance;
-            return ToString(du, 3);
+            return ToString(UnitsSettings.Instance.Distance, 3);
         }
 
         /// <summary>

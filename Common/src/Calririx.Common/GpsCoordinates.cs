@@ -161,7 +161,6 @@ namespace Calririx.Common
             get
             {
                 CardinalDirection area = CardinalDirection.SW;
-                area = CardinalDirection.SW;
                 if (this.latitude >= 0)
                     area |= CardinalDirection.NW;
                 if (this.longtitude >= 0)
@@ -260,8 +259,7 @@ namespace Calririx.Common
             bool south = (string.Equals(hemisphere1, South.ToString(), StringComparison.OrdinalIgnoreCase) || hemisphere1 == "-");
             bool west = (string.Equals(hemisphere2, West.ToString(), StringComparison.OrdinalIgnoreCase) || hemisphere2 == "-");
 
-            var value = new GpsCoordinates(deg1, min1, sec1, deg2, min2, sec2, south, west);
-            return value;
+            return new GpsCoordinates(deg1, min1, sec1, deg2, min2, sec2, south, west);
         }
 
         private static double ToDbl(Match match, string groupName)

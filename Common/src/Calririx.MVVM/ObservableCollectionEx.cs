@@ -94,9 +94,8 @@ namespace Calririx.MVVM
             var removedItem = this[index];
             base.SetItem(index, item);
 
-            var addedItem = item;
             OnItemRemoved(removedItem);
-            OnItemAdded(addedItem);
+            OnItemAdded(item);
         }
 
         protected override void MoveItem(int oldIndex, int newIndex)
