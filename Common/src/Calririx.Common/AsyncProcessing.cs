@@ -292,19 +292,19 @@ namespace Calririx.Common
         /// <param name="dequeue">Zda úlohu z fronty odebrat</param>
         private AsyncTask<T> PeekOrDequeue(bool dequeue)
         {
-            AsyncTask<T> async;
-            bool retVal;
+            AsyncTask<T> task;
+            bool found;
             if (dequeue)
             {
-                retVal = tasks.TryDequeue(out async);
+                found = tasks.TryDequeue(out task);
             }
             else
             {
-                retVal = tasks.TryPeek(out async);
+                found = tasks.TryPeek(out task);
             }
-            if (retVal)
+            if (found)
             {
-                return async;
+                return task;
             }
             return null;
         }

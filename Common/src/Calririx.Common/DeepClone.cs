@@ -46,12 +46,12 @@ namespace Calririx.Common
         /// <returns>Objekt stejného typu jako objekt předávaný v parametru.</returns>
         private static object cloneObject(object obj, List<Tuple<object, object>> circular)
         {
-            object eq = GetCloned(circular, obj);
-            if (eq != null) return eq;
+            object existing = GetCloned(circular, obj);
+            if (existing != null) return existing;
 
             Type objT = obj.GetType();
-            object tempObj = Activator.CreateInstance(obj.GetType());
-            AddCloned(circular, obj, tempObj);
+            object clone = Activator.CreateInstance(obj.GetType());
+            AddCloned(circular, obj, clone);
 
             // each class in the hierarchy gives its own fields, as the private ones of a base class are not returned by the derived type
             List<FieldInfo> fields = new List<FieldInfo>();
@@ -65,10 +65,10 @@ namespace Calririx.Common
                 {
                     object cloneField = GetCloned(circular, original);
                     if (cloneField == null) cloneField = Clone(original, circular);
-                    f.SetValue(tempObj, cloneField);
+                    f.SetValue(clone, cloneField);
                 }
             }
-            return tempObj;
+            return clone;
         }
 
         /// <summary>
@@ -78,8 +78,8 @@ namespace Calririx.Common
         /// <returns>Objekt stejného typu jako objekt předávaný v parametru</returns>
         private static object cloneArray(object obj, List<Tuple<object, object>> circular)
         {
-            object eq = GetCloned(circular, obj);
-            if (eq != null) return eq;
+            object existing = GetCloned(circular, obj);
+            if (existing != null) return existing;
 
             Array arrayObj = obj as Array;
             Array cloned = (Array)arrayObj.Clone();   // same element type, dimensions and bounds
@@ -97,8 +97,8 @@ namespace Calririx.Common
                 object arrayObject = arrayObj.GetValue(index);
                 if (arrayObject != null)
                 {
-                    object cl = Clone(arrayObject, circular);
-                    cloned.SetValue(cl, index);
+                    object itemClone = Clone(arrayObject, circular);
+                    cloned.SetValue(itemClone, index);
                 }
             }
             return Convert.ChangeType(cloned, obj.GetType());

@@ -105,9 +105,9 @@ namespace Calririx.Common.UI
         /// <summary>
         /// Nastaví font size
         /// </summary>
-        private void SetFontSize(double p)
+        private void SetFontSize(double fontSize)
         {
-            this.SetValue(RealFontSizePropertyKey, p);
+            this.SetValue(RealFontSizePropertyKey, fontSize);
         }
 
         protected override Size ArrangeOverride(Size finalSize)

@@ -41,12 +41,12 @@ namespace Calririx.Common.UI
 
         private double CalculateCenter(double length, ElementCenter elementCenter)
         {
-            double temporary = elementCenter.Value;
+            double center = elementCenter.Value;
             if (elementCenter.Relative)
-                temporary *= length;
+                center *= length;
             if (elementCenter.FromOppositeSide)
-                temporary = length - temporary;
-            return temporary;
+                center = length - center;
+            return center;
         }
 
         public static ElementCenter GetCenterX(DependencyObject obj)
