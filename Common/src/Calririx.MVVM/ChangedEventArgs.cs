@@ -108,13 +108,13 @@ namespace Calririx.MVVM
         /// <summary>
         /// Test, zda je událost určena propertyvou cestou začínající něčím zadaným
         /// </summary>
-        public bool BeginsPathWith(params string[] p)
+        public bool BeginsPathWith(params string[] path)
         {
-            if (this.propertyNodes.Count < p.Length) return false;
+            if (this.propertyNodes.Count < path.Length) return false;
 
-            for (int i = 0; i < p.Length; i++)
+            for (int i = 0; i < path.Length; i++)
             {
-                if (p[i] != this.propertyNodes[this.propertyNodes.Count - 1 - i].Name)
+                if (path[i] != this.propertyNodes[this.propertyNodes.Count - 1 - i].Name)
                     return false;
             }
 
@@ -124,13 +124,13 @@ namespace Calririx.MVVM
         /// <summary>
         /// Test, zda je událost určena propertyvou cestou přesně odpovídající něčemu zadanému
         /// </summary>
-        public bool PathEquals(params string[] p)
+        public bool PathEquals(params string[] path)
         {
-            if (this.propertyNodes.Count != p.Length)
+            if (this.propertyNodes.Count != path.Length)
                 return false;
 
-            for (int i = 0; i < p.Length; i++)
-                if (p[i] != this.propertyNodes[this.propertyNodes.Count - 1 - i].Name)
+            for (int i = 0; i < path.Length; i++)
+                if (path[i] != this.propertyNodes[this.propertyNodes.Count - 1 - i].Name)
                     return false;
 
             return true;

@@ -133,11 +133,11 @@ namespace Calririx.MVVM
         {
             if (newItems.Count == 1 && adding != null && ReferenceEquals(adding.GetWrappedObject(), newItems[0]))
             {
-                var r = wrapped[startingIndex];
+                var old = wrapped[startingIndex];
                 wrapped[startingIndex] = adding;
-                OnItemRemoved(r);
+                OnItemRemoved(old);
                 OnItemAdded(adding);
-                var replaced = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, adding, r, startingIndex);
+                var replaced = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, adding, old, startingIndex);
                 adding = default(TWrapper);
                 return replaced;
             }

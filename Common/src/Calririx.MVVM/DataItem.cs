@@ -263,7 +263,7 @@ namespace Calririx.MVVM
         /// <summary>
         /// Metoda je volaná před <see cref="PropertyChanged">PropertyChanged</see> a umožnuje jemnější práci s daty než ChangedEventArgs
         /// </summary>
-        protected virtual void WatchedPropertyChanged(PropertyInfo name, object oldValue, object newValue) { }
+        protected virtual void WatchedPropertyChanged(PropertyInfo property, object oldValue, object newValue) { }
 
         #endregion
 

@@ -96,9 +96,9 @@ namespace Calririx.MVVM
             this.StopWatchingObject(wrapper);
         }
 
-        private object CreateWrapper(string p)
+        private object CreateWrapper(string propertyName)
         {
-            return this.CreateWrapper(WrappersInfo.Where(w => w.PropertyName == p).First());
+            return this.CreateWrapper(WrappersInfo.Where(w => w.PropertyName == propertyName).First());
         }
 
         private object CreateWrapper(PropertyWrapperInfo<T> propertyWrapperInfo)
