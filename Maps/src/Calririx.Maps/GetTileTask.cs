@@ -15,11 +15,11 @@ namespace Calririx.Maps
             this.cancelDownload = cancelDownload;
             this.syncContext = SynchronizationContext.Current;
 
-            Action<DownloadTask> p = t => DownloadTask = t;
-            Action<GetTileSource> s = src => Source = src;
+            Action<DownloadTask> updateDownloadTask = t => DownloadTask = t;
+            Action<GetTileSource> updateSource = src => Source = src;
 
-            updater = new GetTileTaskUpdater(p,
-                s, Complete);
+            updater = new GetTileTaskUpdater(updateDownloadTask,
+                updateSource, Complete);
         }
 
         public event EventHandler Completed;

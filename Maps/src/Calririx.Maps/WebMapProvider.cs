@@ -33,13 +33,13 @@ namespace Calririx.Maps
             template.Value.Arrange(new Rect(desiredSize));
             template.Value.UpdateLayout();
             
-            RenderTargetBitmap r = new RenderTargetBitmap(
+            RenderTargetBitmap bitmap = new RenderTargetBitmap(
                 pixelWidth, pixelHeight,
                 dpi, dpi,
                 PixelFormats.Pbgra32);
-            r.Render(template.Value);
+            bitmap.Render(template.Value);
 
-            return r;
+            return bitmap;
         }
     }
 
