@@ -22,7 +22,7 @@ namespace Calririx.Maps.Downloader
         //TIMER PROPERTIES
         MultiTimer multiTimer;
         IOverloadProtection overloadProtection;
-        ScheduledAction timer;
+        ScheduledAction startDownloadAction;
         /// <summary>
         /// Vytvoří novou instanci DownloadScheduler
         /// </summary>
@@ -32,7 +32,7 @@ namespace Calririx.Maps.Downloader
         {
             this.multiTimer = multiTimer;
             this.overloadProtection = overloadProtection;
-            timer = new ScheduledAction(new Action(StartDownload), null);
+            startDownloadAction = new ScheduledAction(new Action(StartDownload), null);
         }
 
         /// <summary>
@@ -162,12 +162,12 @@ namespace Calririx.Maps.Downloader
 
             if ((downloaderWaiting) && (nextTask != null)) //obsluha již čeká na nějaký úkol. Místo odeslání signálu potřebujeme změnit časovač.
             {
-                if (multiTimer.Update(timer, TicksTime.Add(deadTime.TotalMilliseconds)))
+                if (multiTimer.Update(startDownloadAction, TicksTime.Add(deadTime.TotalMilliseconds)))
                     nextTask = possibleTask;
             }
             else
             {
-                multiTimer.Add(timer, TicksTime.Add(deadTime.TotalMilliseconds));
+                multiTimer.Add(startDownloadAction, TicksTime.Add(deadTime.TotalMilliseconds));
                 nextTask = possibleTask;
             }
         }
