@@ -68,7 +68,7 @@ namespace Calririx.Maps
                 if (newTicks < lastTicks)
                     currentTime = currentTime.AddMilliseconds(Int32.MaxValue - lastTicks + ((long)newTicks - Int32.MinValue)); //přetekla hodnota
                 else
-                    currentTime = currentTime.AddMilliseconds((long)(newTicks - lastTicks));
+                    currentTime = currentTime.AddMilliseconds(newTicks - lastTicks);
                 lastTicks = newTicks;
             }
         }

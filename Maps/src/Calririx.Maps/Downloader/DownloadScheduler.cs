@@ -48,7 +48,7 @@ namespace Calririx.Maps.Downloader
                 tasks.Enqueue((int)task.Priority, new TaskUpdaterPair(task, updater));
                 if (downloaderWaiting)
                 {
-                    if ((nextTask == null) || ((int)nextTask.Task.Priority < (int)task.Priority))
+                    if ((nextTask == null) || (nextTask.Task.Priority < task.Priority))
                         FindNextTask();
                 }
             }
