@@ -193,15 +193,15 @@ namespace Calririx.GpxExplorer.Computing
             }
             return new VirtualTrackPoint()
             {
-                Distance = (Distance)(double)(avgDis / sumDis),
-                DistanceJoined = (Distance)(double)(avgDisJoined / sumDis),
-                Duration = (TimeSpan)TimeSpan.FromSeconds(avgDur / sumDis),
-                DurationJoined = (TimeSpan)TimeSpan.FromSeconds(avgDurJoined / sumDis),
-                Elevation = (Distance)(double)(avgEle / sumDis),
-                Rised = (Distance)(double)(avgRised / sumDis),
-                Fallen = (Distance)(double)(avgFallen / sumDis),
-                RisedJoined = (Distance)(double)(avgRisedJoined / sumDis),
-                FallenJoined = (Distance)(double)(avgFallenJoined / sumDis)
+                Distance = (Distance)(avgDis / sumDis),
+                DistanceJoined = (Distance)(avgDisJoined / sumDis),
+                Duration = TimeSpan.FromSeconds(avgDur / sumDis),
+                DurationJoined = TimeSpan.FromSeconds(avgDurJoined / sumDis),
+                Elevation = (Distance)(avgEle / sumDis),
+                Rised = (Distance)(avgRised / sumDis),
+                Fallen = (Distance)(avgFallen / sumDis),
+                RisedJoined = (Distance)(avgRisedJoined / sumDis),
+                FallenJoined = (Distance)(avgFallenJoined / sumDis)
             };
         }
 
@@ -224,8 +224,8 @@ namespace Calririx.GpxExplorer.Computing
             {
                 Distance = (Distance)0,
                 DistanceJoined = (Distance)0,
-                Duration = (TimeSpan)TimeSpan.Zero,
-                DurationJoined = (TimeSpan)TimeSpan.Zero,
+                Duration = TimeSpan.Zero,
+                DurationJoined = TimeSpan.Zero,
                 Elevation = TrackPointAttributeValue<Distance>.CreateUnavailable(),
                 Rised = TrackPointAttributeValue<Distance>.CreateUnavailable(),
                 Fallen = TrackPointAttributeValue<Distance>.CreateUnavailable(),

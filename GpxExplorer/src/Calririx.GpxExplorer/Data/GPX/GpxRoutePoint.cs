@@ -56,14 +56,14 @@ namespace Calririx.GpxExplorer.Data.GPX {
                 if(!data.eleSpecified)
                     return null;
 
-                return (Distance)(double)(double)data.ele;
+                return (Distance)(double)data.ele;
             }
             set {
                 if(value != null) {
-                    data.ele = (decimal)(double)(double)value;
+                    data.ele = (decimal)(double)value;
                     data.eleSpecified = true;
                 }else {
-                    data.ele = (decimal)0;
+                    data.ele = 0;
                     data.eleSpecified = false;
                 }
                 OnPropertyChanged("Elevation");

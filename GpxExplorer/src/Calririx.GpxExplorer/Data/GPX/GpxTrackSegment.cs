@@ -32,7 +32,7 @@ namespace Calririx.GpxExplorer.Data.GPX
                 if (point is GpxTrackPoint)
                     dataType = (wptType)((GpxTrackPoint)point).GetUnderlayingObject();
                 else
-                    dataType = (wptType)((GpxTrackPoint)point.ConvertTo<GpxTrackPoint>()).GetUnderlayingObject();
+                    dataType = (wptType)point.ConvertTo<GpxTrackPoint>().GetUnderlayingObject();
 
                 data.trkpt.Add(dataType);
             }
