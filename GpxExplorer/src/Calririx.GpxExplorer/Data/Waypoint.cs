@@ -70,27 +70,27 @@ namespace Calririx.GpxExplorer.Data
 		{
 			add
 			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.propertyChanged;
-				PropertyChangedEventHandler propertyChangedEventHandler2;
+				PropertyChangedEventHandler current = this.propertyChanged;
+				PropertyChangedEventHandler expected;
 				do
 				{
-					propertyChangedEventHandler2 = propertyChangedEventHandler;
-					PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(propertyChangedEventHandler2, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, value2, propertyChangedEventHandler2);
+					expected = current;
+					PropertyChangedEventHandler updated = (PropertyChangedEventHandler)Delegate.Combine(expected, value);
+					current = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, updated, expected);
 				}
-				while (propertyChangedEventHandler != propertyChangedEventHandler2);
+				while (current != expected);
 			}
 			remove
 			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.propertyChanged;
-				PropertyChangedEventHandler propertyChangedEventHandler2;
+				PropertyChangedEventHandler current = this.propertyChanged;
+				PropertyChangedEventHandler expected;
 				do
 				{
-					propertyChangedEventHandler2 = propertyChangedEventHandler;
-					PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(propertyChangedEventHandler2, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, value2, propertyChangedEventHandler2);
+					expected = current;
+					PropertyChangedEventHandler updated = (PropertyChangedEventHandler)Delegate.Remove(expected, value);
+					current = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, updated, expected);
 				}
-				while (propertyChangedEventHandler != propertyChangedEventHandler2);
+				while (current != expected);
 			}
 		}
 		protected void OnPropertyChanged(string propertyName)
