@@ -22,12 +22,12 @@ namespace Calririx.GpxExplorer.Computing
 
             Position = (GpsCoordinates)LineSegmentHelper.GetPointByParameter((System.Windows.Point)previousPoint.GetPos(), (System.Windows.Point)nextPoint.GetPos(), p);
 
-            var ptvm1 = previousPoint as TrackPointVM;
-            var ptvm2 = nextPoint as TrackPointVM;
-            if (ptvm1 != null && ptvm2 != null)
+            var prevTP = previousPoint as TrackPointVM;
+            var nextTP = nextPoint as TrackPointVM;
+            if (prevTP != null && nextTP != null)
             {
-                if (ptvm1.Source.Elevation != null && ptvm2.Source.Elevation != null)
-                    Elevation = ptvm1.Source.Elevation + (ptvm2.Source.Elevation - ptvm1.Source.Elevation) * p;
+                if (prevTP.Source.Elevation != null && nextTP.Source.Elevation != null)
+                    Elevation = prevTP.Source.Elevation + (nextTP.Source.Elevation - prevTP.Source.Elevation) * p;
             }
         }
     }

@@ -91,9 +91,9 @@ namespace Calririx.GpxExplorer.Localization
 				return resourceInfo.Stream;
 
 			string baseDir = AppDomain.CurrentDomain.BaseDirectory;
-			string dir = Path.Combine(baseDir, @"Localization\" + fileName);
-			if (File.Exists(dir))
-				return new FileStream(dir, FileMode.Open, FileAccess.Read);
+			string path = Path.Combine(baseDir, @"Localization\" + fileName);
+			if (File.Exists(path))
+				return new FileStream(path, FileMode.Open, FileAccess.Read);
 
 			return null;
 		}

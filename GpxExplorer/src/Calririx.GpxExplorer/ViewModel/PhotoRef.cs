@@ -32,13 +32,13 @@ namespace Calririx.GpxExplorer.ViewModel
             this.position = position;
         }
 
-        private void AddHandlers(INotifyPropertyChanged locatedPhoto)
+        private void AddHandlers(INotifyPropertyChanged source)
         {
             listener = new WeakEventListener(SourcePropertyChanged);
-            PropertyChangedEventManager.AddListener(locatedPhoto, listener, "Thumbnail");
-            PropertyChangedEventManager.AddListener(locatedPhoto, listener, "PhotoFull");
-            PropertyChangedEventManager.AddListener(locatedPhoto, listener, "Orientation");
-            PropertyChangedEventManager.AddListener(locatedPhoto, listener, "IsVisible");
+            PropertyChangedEventManager.AddListener(source, listener, "Thumbnail");
+            PropertyChangedEventManager.AddListener(source, listener, "PhotoFull");
+            PropertyChangedEventManager.AddListener(source, listener, "Orientation");
+            PropertyChangedEventManager.AddListener(source, listener, "IsVisible");
         }
 
         private bool SourcePropertyChanged(Type managerType, object sender, EventArgs e)

@@ -497,9 +497,9 @@ namespace Calririx.GpxExplorer.ViewModel
 
 			TrackPointVM prevPoint = null;
 			int timeNumber = 0;
-			IEnumerable<TrackPointVM> points = from std in this.Segments
-											   from tpvm in std.Points
-											   select tpvm;
+			IEnumerable<TrackPointVM> points = from segment in this.Segments
+											   from point in segment.Points
+											   select point;
 
 			if (!points.Any()) {
 				return ret;
