@@ -21,7 +21,7 @@ namespace Calririx.GpxExplorer.Data.GPX
 
         private static Dictionary<string, WaypointSymbol> symbols;
 
-        public static Color StringToColor(DisplayColor_t color)
+        public static Color DisplayColorToColor(DisplayColor_t color)
         {
             uint argb = displayColors[(int)color];
             return Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);

@@ -119,7 +119,7 @@ namespace Calririx.GpxExplorer.Data.GPX
 				{
 					return null;
 				}
-				return new Color?(Converter.StringToColor(this.data.extensions.routeExtension.DisplayColor));
+				return new Color?(Converter.DisplayColorToColor(this.data.extensions.routeExtension.DisplayColor));
 			}
 			set
 			{

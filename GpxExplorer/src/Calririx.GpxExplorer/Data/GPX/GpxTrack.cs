@@ -127,7 +127,7 @@ namespace Calririx.GpxExplorer.Data.GPX
 				{
 					return null;
 				}
-				return new Color?(Converter.StringToColor(this.data.extensions.trackExtension.DisplayColor));
+				return new Color?(Converter.DisplayColorToColor(this.data.extensions.trackExtension.DisplayColor));
 			}
 			set
 			{
