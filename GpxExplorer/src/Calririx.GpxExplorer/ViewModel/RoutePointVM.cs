@@ -82,7 +82,7 @@ namespace Calririx.GpxExplorer.ViewModel
     #endregion
 
 
-    #region ISearchable Members
+    #region IGpsData Members
 
     public void GetBounds(BoundsBuilder builder)
     {

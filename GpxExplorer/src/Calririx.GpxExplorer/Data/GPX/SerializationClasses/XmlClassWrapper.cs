@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 namespace Calririx.GpxExplorer.Data.GPX.SerializationClasses
 {
     /// <summary>
-    /// Zabaluje datovou tøídu.
+    /// Zabaluje datovou třídu.
     /// </summary>
     public class XmlClassWrapper<T>
     {
