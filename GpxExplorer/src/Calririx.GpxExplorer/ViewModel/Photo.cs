@@ -114,9 +114,7 @@ namespace Calririx.GpxExplorer.ViewModel
 
         public BitmapImage LoadPhoto()
         {
-            BitmapImage bitmapImage = new BitmapImage(source);
-
-            return bitmapImage;
+            return new BitmapImage(source);
         }
 
         public Photo(Uri source) : this(source, TimeSpan.Zero) { }
