@@ -26,15 +26,15 @@ namespace Calririx.GpxExplorer.Data.GPX
         public object GetUnderlayingObject()
         {
             data.trkpt.Clear();
-            wptType dataType;
+            wptType pointData;
             foreach (TrackPoint point in Points)
             {
                 if (point is GpxTrackPoint)
-                    dataType = (wptType)((GpxTrackPoint)point).GetUnderlayingObject();
+                    pointData = (wptType)((GpxTrackPoint)point).GetUnderlayingObject();
                 else
-                    dataType = (wptType)point.ConvertTo<GpxTrackPoint>().GetUnderlayingObject();
+                    pointData = (wptType)point.ConvertTo<GpxTrackPoint>().GetUnderlayingObject();
 
-                data.trkpt.Add(dataType);
+                data.trkpt.Add(pointData);
             }
             return data;
         }
