@@ -23,7 +23,6 @@ namespace Calririx.GpxExplorer.UI
 		private bool failed;
 		private string newerVersion;
 		private ObservableCollection<Tuple<string, Brush>> messages = new ObservableCollection<Tuple<string, Brush>>();
-		private PropertyChangedEventHandler propertyChanged;
 		public bool InProgress
 		{
 			get
@@ -278,38 +277,12 @@ namespace Calririx.GpxExplorer.UI
 				action();
 			}, null);
 		}
-		public event PropertyChangedEventHandler PropertyChanged
-		{
-			add
-			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.propertyChanged;
-				PropertyChangedEventHandler propertyChangedEventHandler2;
-				do
-				{
-					propertyChangedEventHandler2 = propertyChangedEventHandler;
-					PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(propertyChangedEventHandler2, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, value2, propertyChangedEventHandler2);
-				}
-				while (propertyChangedEventHandler != propertyChangedEventHandler2);
-			}
-			remove
-			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.propertyChanged;
-				PropertyChangedEventHandler propertyChangedEventHandler2;
-				do
-				{
-					propertyChangedEventHandler2 = propertyChangedEventHandler;
-					PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(propertyChangedEventHandler2, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, value2, propertyChangedEventHandler2);
-				}
-				while (propertyChangedEventHandler != propertyChangedEventHandler2);
-			}
-		}
+		public event PropertyChangedEventHandler PropertyChanged;
 		private void OnPropertyChanged(string propertyName)
 		{
-			if (this.propertyChanged != null)
+			if (this.PropertyChanged != null)
 			{
-				this.propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 		private void Button_Click(object sender, RoutedEventArgs e)
