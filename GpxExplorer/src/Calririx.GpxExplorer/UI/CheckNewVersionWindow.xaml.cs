@@ -15,7 +15,7 @@ namespace Calririx.GpxExplorer.UI
 {
 	public partial class CheckNewVersionWindow : Window, INotifyPropertyChanged
 	{
-		private const string regex = "([a-zA-Z0-9]+)(:([a-zA-Z0-9\\._]+))*=\"([^\"]*)\"";
+		private const string pattern = "([a-zA-Z0-9]+)(:([a-zA-Z0-9\\._]+))*=\"([^\"]*)\"";
 		private SynchronizationContext context;
 		private bool inProgress = true;
 		private bool newVersionAvailable;
@@ -133,15 +133,14 @@ namespace Calririx.GpxExplorer.UI
 			{
 				this.Messages.Clear();
 			});
-			Regex regex = new Regex("([a-zA-Z0-9]+)(:([a-zA-Z0-9\\._]+))*=\"([^\"]*)\"");
-			MatchCollection matchCollection = regex.Matches(html);
-			bool flag = false;
-			foreach (Match match in matchCollection)
+			Regex regex = new Regex(pattern);
+			bool lastVersionFound = false;
+			foreach (Match match in regex.Matches(html))
 			{
 				if (match.Groups[1].Value == "LastVersion")
 				{
 					this.ProcessLastVersion(match.Groups[4].Value);
-					flag = true;
+					lastVersionFound = true;
 				}
 				else
 				{
@@ -151,7 +150,7 @@ namespace Calririx.GpxExplorer.UI
 					}
 				}
 			}
-			if (!flag)
+			if (!lastVersionFound)
 			{
 				this.Invoke(delegate
 				{
@@ -162,8 +161,8 @@ namespace Calririx.GpxExplorer.UI
 		private void ProcessLastVersion(string value)
 		{
 			Version version = Version.Parse(value);
-			Version version2 = App.Instance.Workspace.VersionInfo.Version;
-			if (version > version2)
+			Version currentVersion = App.Instance.Workspace.VersionInfo.Version;
+			if (version > currentVersion)
 			{
 				this.Invoke(delegate
 				{
@@ -195,8 +194,8 @@ namespace Calririx.GpxExplorer.UI
 			Version version;
 			if (Version.TryParse(arg, out version))
 			{
-				Version version2 = App.Instance.Workspace.VersionInfo.Version;
-				if (version != version2)
+				Version currentVersion = App.Instance.Workspace.VersionInfo.Version;
+				if (version != currentVersion)
 				{
 					return;
 				}
