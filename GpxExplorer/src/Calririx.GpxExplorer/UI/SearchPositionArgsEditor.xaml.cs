@@ -15,7 +15,7 @@ namespace Calririx.GpxExplorer.UI
             mainGrd.DataContext = this;
 
             mainGrd.BindingGroup = new BindingGroup();
-            mainGrd.BindingGroup.ValidationRules.Add(new Vr());
+            mainGrd.BindingGroup.ValidationRules.Add(new LimitsValidationRule());
         }
 
         void SearchPositionArgsEditor_LostFocus(object sender, RoutedEventArgs e)
@@ -71,23 +71,23 @@ namespace Calririx.GpxExplorer.UI
         {
         }
 
-        private class Vr: ValidationRule
+        private class LimitsValidationRule: ValidationRule
         {
             public override ValidationResult Validate(object value, CultureInfo cultureInfo)
             {
-                var bgrp = value as BindingGroup;
+                var bindingGroup = value as BindingGroup;
 
-                object lo;
-                bgrp.TryGetValue(bgrp.Items[0], "Limit", out lo);
+                object limitText;
+                bindingGroup.TryGetValue(bindingGroup.Items[0], "Limit", out limitText);
 
-                object saLo;
-                bgrp.TryGetValue(bgrp.Items[0], "SearchAgainLimit", out saLo);
+                object searchAgainLimitText;
+                bindingGroup.TryGetValue(bindingGroup.Items[0], "SearchAgainLimit", out searchAgainLimitText);
 
-                double l, sal;
-                if (!Distance.Parser.TryParse(lo as string ?? string.Empty, out l) || !Distance.Parser.TryParse(saLo as string ?? string.Empty, out sal))
+                double limit, searchAgainLimit;
+                if (!Distance.Parser.TryParse(limitText as string ?? string.Empty, out limit) || !Distance.Parser.TryParse(searchAgainLimitText as string ?? string.Empty, out searchAgainLimit))
                     return new ValidationResult(false, null);
 
-                if (l > sal)
+                if (limit > searchAgainLimit)
                     return new ValidationResult(false, null);
                 else
                     return ValidationResult.ValidResult;
