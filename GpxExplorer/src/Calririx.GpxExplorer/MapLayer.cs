@@ -92,15 +92,15 @@ namespace Calririx.GpxExplorer
             {
                 return;
             }
-            int halfCount = (int)Math.Ceiling(Math.Max(view.LeftToRight, view.TopToBottom) / Math.Min(zoom.InternalTileSize.Width, zoom.InternalTileSize.Height) * Math.Sqrt(2));
-            int count = (int)Math.Ceiling(halfCount / 2.0);
+            int count = (int)Math.Ceiling(Math.Max(view.LeftToRight, view.TopToBottom) / Math.Min(zoom.InternalTileSize.Width, zoom.InternalTileSize.Height) * Math.Sqrt(2));
+            int halfCount = (int)Math.Ceiling(count / 2.0);
             Point position = MathEx.RotatePointD(view.Center, -Rotation);
             Point tileCoord = Map.GetTileCoordinates(position, zoom.Num);
             Point tileInternalCoord = new Point(position.X - (tileCoord.X - Math.Floor(tileCoord.X)) * zoom.InternalTileSize.Width, position.Y - (tileCoord.Y - Math.Floor(tileCoord.Y)) * zoom.InternalTileSize.Height);
             TileId tile0Id = new TileId((long)Math.Floor(tileCoord.X), (long)Math.Floor(tileCoord.Y), zoom.Num);
             BeginTileRefreshing();
             
-            foreach (Tuple<int, int> item in GetTilesOrder(count))
+            foreach (Tuple<int, int> item in GetTilesOrder(halfCount))
             {
                 int x = item.Item2;
                 int y = item.Item1;
@@ -112,7 +112,7 @@ namespace Calririx.GpxExplorer
                 Point pos = new Point(tileInternalCoord.X + x * zoom.InternalTileSize.Width, tileInternalCoord.Y + y * zoom.InternalTileSize.Height);
                 AddTile(tileId, pos);
             }
-            ShowInfo();
+            ResetTileCounters();
             EndTileRefreshing();
             return;
         }
@@ -164,7 +164,7 @@ namespace Calririx.GpxExplorer
             zoom = selected;
             return true;
         }
-        private void ShowInfo()
+        private void ResetTileCounters()
         {
             created = 0;
             reused = 0;
