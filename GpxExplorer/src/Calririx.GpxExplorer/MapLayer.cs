@@ -38,13 +38,11 @@ namespace Calririx.GpxExplorer
             DrawingContext drawingContext = e.Context;
             Point rotatePoint = view.ToRelative(new Point(0, 0));
             drawingContext.PushTransform(new RotateTransform(Rotation, rotatePoint.X, rotatePoint.Y));
-            BitmapSource bmp;
             foreach (TileInfo tile in oldTiles.Concat(tiles))
             {
                 if (tile.Task.IsCompleted)
                 {
-                    bmp = GetBitmap(tile);
-                    drawingContext.DrawImage(bmp, GetDestination(tile));
+                    drawingContext.DrawImage(GetBitmap(tile), GetDestination(tile));
                 }
             }
             drawingContext.Pop();
@@ -114,7 +112,6 @@ namespace Calririx.GpxExplorer
             }
             ResetTileCounters();
             EndTileRefreshing();
-            return;
         }
         IEnumerable<Tuple<int, int>> GetTilesOrder(int halfCount)
         {
@@ -144,9 +141,8 @@ namespace Calririx.GpxExplorer
             Size internalSize = view.GetInternalSize(Map.TileDIPSize);
             ZoomLevel selected = new ZoomLevel();
             bool first = false;
-            foreach (var dpiZoomLevel in Map.ZoomLevels)
+            foreach (var currentZoom in Map.ZoomLevels)
             {
-                var currentZoom = dpiZoomLevel;
                 if (!first)
                 {
                     first = true;
@@ -241,8 +237,7 @@ namespace Calririx.GpxExplorer
                     AddOldTile(ti);
                 }
             }
-            int ind = tilesCount;
-            tiles.RemoveRange(ind, tiles.Count - ind);
+            tiles.RemoveRange(tilesCount, tiles.Count - tilesCount);
             
         }
         private void AddOldTile(TileInfo tile)
@@ -277,7 +272,7 @@ namespace Calririx.GpxExplorer
                 if (Task.Exception != null)
                 {
                     TileGeneratorArgs args = TileGeneratorArgs.GetRed();
-                    args.Text = Task.Exception.Message.ToString();
+                    args.Text = Task.Exception.Message;
                     generatedTile = TileGenerator.Generate(args, 256, 256, 96);
                 }
                 redrawRequest();
