@@ -340,19 +340,19 @@ namespace Calririx.GpxExplorer.Workspace
 
 			if (arg.ObjectType == typeof(TrackPointVM))
 			{
-				WatcherEventArgs<TrackVM> arg2 = new WatcherEventArgs<TrackVM>((arg.Object as TrackPointVM).Parent.Parent as TrackVM);
-				OnTrackDataChanged(arg2);
+				WatcherEventArgs<TrackVM> trackArgs = new WatcherEventArgs<TrackVM>((arg.Object as TrackPointVM).Parent.Parent as TrackVM);
+				OnTrackDataChanged(trackArgs);
 			}
 			else if (arg.ObjectType == typeof(TrackSegmentVM))
 			{
 
-				WatcherEventArgs<TrackVM> arg2 = new WatcherEventArgs<TrackVM>((arg.Object as TrackSegmentVM).Parent as TrackVM);
-				OnTrackDataChanged(arg2);
+				WatcherEventArgs<TrackVM> trackArgs = new WatcherEventArgs<TrackVM>((arg.Object as TrackSegmentVM).Parent as TrackVM);
+				OnTrackDataChanged(trackArgs);
 			}
 			else if (arg.ObjectType == typeof(RoutePointVM))
 			{
-				WatcherEventArgs<RouteVM> arg2 = new WatcherEventArgs<RouteVM>((arg.Object as RoutePointVM).Parent as RouteVM);
-				OnRouteDataChanged(arg2);
+				WatcherEventArgs<RouteVM> routeArgs = new WatcherEventArgs<RouteVM>((arg.Object as RoutePointVM).Parent as RouteVM);
+				OnRouteDataChanged(routeArgs);
 			}
 		}
 

@@ -273,8 +273,8 @@ namespace Calririx.GpxExplorer.Workspace
         
         private void RemoveRoutePoint(RoutePointVM rtePt)
 		{
-			RouteVM seg = (RouteVM) rtePt.Parent;
-			seg.Points.Remove(rtePt);
+			RouteVM route = (RouteVM) rtePt.Parent;
+			route.Points.Remove(rtePt);
 		}
 
         private void SimplifyTrack(object arg)
@@ -365,10 +365,10 @@ namespace Calririx.GpxExplorer.Workspace
         {
             for (int i = 0; i < 1000; i++)
             {
-                string wpName = "Route" + i.ToString();
-                if (!model.Routes.Any(w => string.Equals(w.Source.Name, wpName, StringComparison.InvariantCultureIgnoreCase)))
+                string routeName = "Route" + i.ToString();
+                if (!model.Routes.Any(r => string.Equals(r.Source.Name, routeName, StringComparison.InvariantCultureIgnoreCase)))
                 {
-                    return wpName;
+                    return routeName;
                 }
             }
             return "Route";
@@ -434,8 +434,8 @@ namespace Calririx.GpxExplorer.Workspace
 			}
 			else if( arg is IHideable)
 			{
-				var trk = (IHideable) arg;
-				trk.IsVisible = !trk.IsVisible;
+				var hideable = (IHideable) arg;
+				hideable.IsVisible = !hideable.IsVisible;
 			}
 		}
 
@@ -450,8 +450,8 @@ namespace Calririx.GpxExplorer.Workspace
 			}
 			else if (arg is ISelectable)
 			{
-				var trk = (ISelectable)arg;
-				trk.IsSelected = !trk.IsSelected;
+				var selectable = (ISelectable)arg;
+				selectable.IsSelected = !selectable.IsSelected;
 			}
 		}
 
