@@ -32,7 +32,7 @@ namespace Calririx.GpxExplorer.Workspace
 
         // kazde data serie v grafu ma mit konstantu a tahle metoda urcuje jeji hodnotu
         protected abstract AxisOrientation? GetGraphConstantInfo(RouteVM route);
-        protected abstract AxisOrientation? GetGraphConstantInfo(TrackVM route);
+        protected abstract AxisOrientation? GetGraphConstantInfo(TrackVM track);
 
         public DataAdapter(DataModel model, SearchService searchService, DataView view)
             : base(model, searchService, view)

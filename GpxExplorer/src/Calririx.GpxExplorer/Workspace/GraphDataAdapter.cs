@@ -160,7 +160,7 @@ namespace Calririx.GpxExplorer.Workspace
 			return null;
 		}
 
-		protected override AxisOrientation? GetGraphConstantInfo(TrackVM route)
+		protected override AxisOrientation? GetGraphConstantInfo(TrackVM track)
 		{
 			if (YAttribute.Type == TrackPointAttributeType.Type2)
 				return AxisOrientation.Horizontal;

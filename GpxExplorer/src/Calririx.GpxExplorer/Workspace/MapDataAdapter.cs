@@ -73,7 +73,7 @@ namespace Calririx.GpxExplorer.Workspace
             return null;
         }
 
-        protected override AxisOrientation? GetGraphConstantInfo(TrackVM route)
+        protected override AxisOrientation? GetGraphConstantInfo(TrackVM track)
         {
             return null;
         }
