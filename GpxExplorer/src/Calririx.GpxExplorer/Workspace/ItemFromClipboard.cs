@@ -131,8 +131,8 @@ namespace Calririx.GpxExplorer.Workspace
                 searchService.SearchedItems.Add(new SearchPositionRequest()
                 {
                     Position = coordinates,
-                    MaxDistance = (Distance)searchService.Configuration.MaxWaypointDistance,
-                    ShowAgainDistance = (Distance)searchService.Configuration.SearchAgainWaypointDistance,
+                    MaxDistance = searchService.Configuration.MaxWaypointDistance,
+                    ShowAgainDistance = searchService.Configuration.SearchAgainWaypointDistance,
                     Color1 = SearchColor,
                     SearchInGaps = true
                 });
