@@ -15,14 +15,14 @@ namespace Calririx.GpxExplorer {
             Colors.SlateGray
         };
 
-        private static int i = 0;
+        private static int index = 0;
 
         public static Color GetNextColor() {
-            i++;
+            index++;
             
-            if(i >= colors.Length)
-                i = 0;
-            return colors[i];
+            if(index >= colors.Length)
+                index = 0;
+            return colors[index];
         }
     }
 }

@@ -10,23 +10,23 @@ namespace Calririx.GpxExplorer.UI
     /// </summary>
     public partial class ExceptionWindow : Window
     {
-        private DispatcherUnhandledExceptionEventArgs e;
+        private DispatcherUnhandledExceptionEventArgs exceptionArgs;
         
         public ExceptionWindow(DispatcherUnhandledExceptionEventArgs e)
         {
             InitializeComponent();
-            this.e = e;
+            this.exceptionArgs = e;
             objectPresenter.Object = e;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            if (this.e.Exception == null)
+            if (this.exceptionArgs.Exception == null)
             {
                 Clipboard.SetText("null");
                 return;
             }
-            Clipboard.SetText(this.e.Exception.ToString());
+            Clipboard.SetText(this.exceptionArgs.Exception.ToString());
         }
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
