@@ -59,7 +59,7 @@ namespace Calririx.GpxExplorer.Workspace
         }
 
         /// <summary>
-        /// Úroveò zvýraznìní, rozmezí od 0 do 1.
+        /// Úroveň zvýraznění, rozmezí od 0 do 1.
         /// </summary>
         public double ColorHighlightLevel
         {
