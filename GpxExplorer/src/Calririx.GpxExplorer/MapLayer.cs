@@ -38,13 +38,11 @@ namespace Calririx.GpxExplorer
             DrawingContext drawingContext = e.Context;
             Point rotatePoint = view.ToRelative(new Point(0, 0));
             drawingContext.PushTransform(new RotateTransform(Rotation, rotatePoint.X, rotatePoint.Y));
-            BitmapSource bmp;
             foreach (TileInfo tile in oldTiles.Concat(tiles))
             {
                 if (tile.Task.IsCompleted)
                 {
-                    bmp = GetBitmap(tile);
-                    drawingContext.DrawImage(bmp, GetDestination(tile));
+                    drawingContext.DrawImage(GetBitmap(tile), GetDestination(tile));
                 }
             }
             drawingContext.Pop();
@@ -92,15 +90,15 @@ namespace Calririx.GpxExplorer
             {
                 return;
             }
-            int halfCount = (int)Math.Ceiling(Math.Max(view.LeftToRight, view.TopToBottom) / Math.Min(zoom.InternalTileSize.Width, zoom.InternalTileSize.Height) * Math.Sqrt(2));
-            int count = (int)Math.Ceiling(halfCount / 2.0);
+            int count = (int)Math.Ceiling(Math.Max(view.LeftToRight, view.TopToBottom) / Math.Min(zoom.InternalTileSize.Width, zoom.InternalTileSize.Height) * Math.Sqrt(2));
+            int halfCount = (int)Math.Ceiling(count / 2.0);
             Point position = MathEx.RotatePointD(view.Center, -Rotation);
             Point tileCoord = Map.GetTileCoordinates(position, zoom.Num);
             Point tileInternalCoord = new Point(position.X - (tileCoord.X - Math.Floor(tileCoord.X)) * zoom.InternalTileSize.Width, position.Y - (tileCoord.Y - Math.Floor(tileCoord.Y)) * zoom.InternalTileSize.Height);
             TileId tile0Id = new TileId((long)Math.Floor(tileCoord.X), (long)Math.Floor(tileCoord.Y), zoom.Num);
             BeginTileRefreshing();
             
-            foreach (Tuple<int, int> item in GetTilesOrder(count))
+            foreach (Tuple<int, int> item in GetTilesOrder(halfCount))
             {
                 int x = item.Item2;
                 int y = item.Item1;
@@ -112,9 +110,8 @@ namespace Calririx.GpxExplorer
                 Point pos = new Point(tileInternalCoord.X + x * zoom.InternalTileSize.Width, tileInternalCoord.Y + y * zoom.InternalTileSize.Height);
                 AddTile(tileId, pos);
             }
-            ShowInfo();
+            ResetTileCounters();
             EndTileRefreshing();
-            return;
         }
         IEnumerable<Tuple<int, int>> GetTilesOrder(int halfCount)
         {
@@ -144,9 +141,8 @@ namespace Calririx.GpxExplorer
             Size internalSize = view.GetInternalSize(Map.TileDIPSize);
             ZoomLevel selected = new ZoomLevel();
             bool first = false;
-            foreach (var dpiZoomLevel in Map.ZoomLevels)
+            foreach (var currentZoom in Map.ZoomLevels)
             {
-                var currentZoom = dpiZoomLevel;
                 if (!first)
                 {
                     first = true;
@@ -164,7 +160,7 @@ namespace Calririx.GpxExplorer
             zoom = selected;
             return true;
         }
-        private void ShowInfo()
+        private void ResetTileCounters()
         {
             created = 0;
             reused = 0;
@@ -241,8 +237,7 @@ namespace Calririx.GpxExplorer
                     AddOldTile(ti);
                 }
             }
-            int ind = tilesCount;
-            tiles.RemoveRange(ind, tiles.Count - ind);
+            tiles.RemoveRange(tilesCount, tiles.Count - tilesCount);
             
         }
         private void AddOldTile(TileInfo tile)
@@ -277,7 +272,7 @@ namespace Calririx.GpxExplorer
                 if (Task.Exception != null)
                 {
                     TileGeneratorArgs args = TileGeneratorArgs.GetRed();
-                    args.Text = Task.Exception.Message.ToString();
+                    args.Text = Task.Exception.Message;
                     generatedTile = TileGenerator.Generate(args, 256, 256, 96);
                 }
                 redrawRequest();

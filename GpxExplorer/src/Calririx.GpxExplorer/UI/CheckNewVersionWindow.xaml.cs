@@ -15,7 +15,7 @@ namespace Calririx.GpxExplorer.UI
 {
 	public partial class CheckNewVersionWindow : Window, INotifyPropertyChanged
 	{
-		private const string regex = "([a-zA-Z0-9]+)(:([a-zA-Z0-9\\._]+))*=\"([^\"]*)\"";
+		private const string pattern = "([a-zA-Z0-9]+)(:([a-zA-Z0-9\\._]+))*=\"([^\"]*)\"";
 		private SynchronizationContext context;
 		private bool inProgress = true;
 		private bool newVersionAvailable;
@@ -23,7 +23,6 @@ namespace Calririx.GpxExplorer.UI
 		private bool failed;
 		private string newerVersion;
 		private ObservableCollection<Tuple<string, Brush>> messages = new ObservableCollection<Tuple<string, Brush>>();
-		private PropertyChangedEventHandler propertyChanged;
 		public bool InProgress
 		{
 			get
@@ -134,15 +133,14 @@ namespace Calririx.GpxExplorer.UI
 			{
 				this.Messages.Clear();
 			});
-			Regex regex = new Regex("([a-zA-Z0-9]+)(:([a-zA-Z0-9\\._]+))*=\"([^\"]*)\"");
-			MatchCollection matchCollection = regex.Matches(html);
-			bool flag = false;
-			foreach (Match match in matchCollection)
+			Regex regex = new Regex(pattern);
+			bool lastVersionFound = false;
+			foreach (Match match in regex.Matches(html))
 			{
 				if (match.Groups[1].Value == "LastVersion")
 				{
 					this.ProcessLastVersion(match.Groups[4].Value);
-					flag = true;
+					lastVersionFound = true;
 				}
 				else
 				{
@@ -152,7 +150,7 @@ namespace Calririx.GpxExplorer.UI
 					}
 				}
 			}
-			if (!flag)
+			if (!lastVersionFound)
 			{
 				this.Invoke(delegate
 				{
@@ -163,8 +161,8 @@ namespace Calririx.GpxExplorer.UI
 		private void ProcessLastVersion(string value)
 		{
 			Version version = Version.Parse(value);
-			Version version2 = App.Instance.Workspace.VersionInfo.Version;
-			if (version > version2)
+			Version currentVersion = App.Instance.Workspace.VersionInfo.Version;
+			if (version > currentVersion)
 			{
 				this.Invoke(delegate
 				{
@@ -196,8 +194,8 @@ namespace Calririx.GpxExplorer.UI
 			Version version;
 			if (Version.TryParse(arg, out version))
 			{
-				Version version2 = App.Instance.Workspace.VersionInfo.Version;
-				if (version != version2)
+				Version currentVersion = App.Instance.Workspace.VersionInfo.Version;
+				if (version != currentVersion)
 				{
 					return;
 				}
@@ -278,38 +276,12 @@ namespace Calririx.GpxExplorer.UI
 				action();
 			}, null);
 		}
-		public event PropertyChangedEventHandler PropertyChanged
-		{
-			add
-			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.propertyChanged;
-				PropertyChangedEventHandler propertyChangedEventHandler2;
-				do
-				{
-					propertyChangedEventHandler2 = propertyChangedEventHandler;
-					PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(propertyChangedEventHandler2, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, value2, propertyChangedEventHandler2);
-				}
-				while (propertyChangedEventHandler != propertyChangedEventHandler2);
-			}
-			remove
-			{
-				PropertyChangedEventHandler propertyChangedEventHandler = this.propertyChanged;
-				PropertyChangedEventHandler propertyChangedEventHandler2;
-				do
-				{
-					propertyChangedEventHandler2 = propertyChangedEventHandler;
-					PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(propertyChangedEventHandler2, value);
-					propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, value2, propertyChangedEventHandler2);
-				}
-				while (propertyChangedEventHandler != propertyChangedEventHandler2);
-			}
-		}
+		public event PropertyChangedEventHandler PropertyChanged;
 		private void OnPropertyChanged(string propertyName)
 		{
-			if (this.propertyChanged != null)
+			if (this.PropertyChanged != null)
 			{
-				this.propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 		private void Button_Click(object sender, RoutedEventArgs e)
