@@ -1,12 +1,10 @@
 using System;
 using System.ComponentModel;
-using System.Threading;
 using System.Xml.Serialization;
 namespace Calririx.GpxExplorer.Data
 {
 	public abstract class GeocacheInfo : INotifyPropertyChanged
 	{
-		private PropertyChangedEventHandler propertyChanged;
 		public abstract string ID
 		{
 			get;
@@ -72,38 +70,12 @@ namespace Calririx.GpxExplorer.Data
 			geocacheInfo.HtmlBody = this.HtmlBody;
 			return geocacheInfo as T;
 		}
-		public event PropertyChangedEventHandler PropertyChanged
-		{
-			add
-			{
-				PropertyChangedEventHandler current = this.propertyChanged;
-				PropertyChangedEventHandler expected;
-				do
-				{
-					expected = current;
-					PropertyChangedEventHandler updated = (PropertyChangedEventHandler)Delegate.Combine(expected, value);
-					current = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, updated, expected);
-				}
-				while (current != expected);
-			}
-			remove
-			{
-				PropertyChangedEventHandler current = this.propertyChanged;
-				PropertyChangedEventHandler expected;
-				do
-				{
-					expected = current;
-					PropertyChangedEventHandler updated = (PropertyChangedEventHandler)Delegate.Remove(expected, value);
-					current = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.propertyChanged, updated, expected);
-				}
-				while (current != expected);
-			}
-		}
+		public event PropertyChangedEventHandler PropertyChanged;
 		protected void OnPropertyChanged(string propertyName)
 		{
-			if (this.propertyChanged != null)
+			if (this.PropertyChanged != null)
 			{
-				this.propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+				this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 			}
 		}
 	}
