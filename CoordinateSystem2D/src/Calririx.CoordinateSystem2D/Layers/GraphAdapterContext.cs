@@ -8,7 +8,7 @@ namespace Calririx.CoordinateSystem2D.Layers
     using System.Windows.Media;
 
     /// <summary>
-    /// Obsluhuje grafy v rámci <see cref="InteractiveGraphLayer"/>.
+    /// Obsluhuje grafy v rámci <see cref="GraphLayer"/>.
     /// </summary>
     public class GraphAdapterContext
     {

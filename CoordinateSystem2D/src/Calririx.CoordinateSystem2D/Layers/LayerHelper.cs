@@ -6,7 +6,7 @@ namespace Calririx.CoordinateSystem2D.Layers
     using System.Windows.Controls;
 
     /// <summary>
-    /// Pomocná třída pro <see cref="InteractiveGraphLayer"/>.
+    /// Pomocná třída pro <see cref="LayerBase"/>.
     /// </summary>
 	public static class LayerHelper
 	{
