@@ -6,7 +6,7 @@ namespace Calririx.CoordinateSystem2D
 {
 	public class DateTimeAxis : AxisDefinition
 	{
-		public static readonly DependencyProperty DateProperty =
+		public static readonly DependencyProperty IsDateTimeProperty =
 			DependencyProperty.Register("IsDateTime", typeof(bool), typeof(DateTimeAxis),
 		                    new UIPropertyMetadata(false, AxisDefinition.AxisChanged));
 
@@ -189,8 +189,8 @@ namespace Calririx.CoordinateSystem2D
 		
 		public bool IsDateTime
 		{
-			get { return (bool)GetValue(DateProperty); }
-			set { SetValue(DateProperty, value); }
+			get { return (bool)GetValue(IsDateTimeProperty); }
+			set { SetValue(IsDateTimeProperty, value); }
 		}
 
 		protected override Freezable CreateInstanceCore ()

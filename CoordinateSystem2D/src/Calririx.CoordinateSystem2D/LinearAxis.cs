@@ -16,13 +16,13 @@ namespace Calririx.CoordinateSystem2D
 		}
 
 
-		public static readonly DependencyProperty LabelsBaseProperty =
+		public static readonly DependencyProperty SpacingBaseProperty =
 			DependencyProperty.Register("SpacingBase", typeof(int), typeof(LinearAxis),
-		                            new PropertyMetadata(10, AxisDefinition.AxisChanged, CoerceLabelsBase));
+		                            new PropertyMetadata(10, AxisDefinition.AxisChanged, CoerceSpacingBase));
 
 		public int SpacingBase {
-			get { return (int)GetValue(LabelsBaseProperty); }
-			set { SetValue(LabelsBaseProperty, value); }
+			get { return (int)GetValue(SpacingBaseProperty); }
+			set { SetValue(SpacingBaseProperty, value); }
 		}
 
 		public static readonly DependencyProperty ReverseProperty =
@@ -34,7 +34,7 @@ namespace Calririx.CoordinateSystem2D
 			set { SetValue(ReverseProperty, value); }
 		}
 		
-		public static object CoerceLabelsBase(DependencyObject d, object baseValue)
+		public static object CoerceSpacingBase(DependencyObject d, object baseValue)
 		{
 			int b = (int)baseValue;
 			if (b <= 1) {
