@@ -251,15 +251,15 @@ namespace Calririx.CoordinateSystem2D
 				FrameworkElement coordinatesInfo = toolTip.FindName("PART_CoordinatesInfo") as FrameworkElement;
 				FrameworkElement corLabelX = toolTip.FindName("PART_LabelX") as FrameworkElement;
 				FrameworkElement corLabelY = toolTip.FindName("PART_LabelY") as FrameworkElement;
-				Panel menuItemPanel = contextMenu.FindName("PART_InfoCustomContent") as Panel;
-				menuItemPanel.Children.Clear();
+				Panel infoItemPanel = contextMenu.FindName("PART_InfoCustomContent") as Panel;
+				infoItemPanel.Children.Clear();
 				coordinatesInfo.Visibility = this.ShowCoordinatesInPopup ? Visibility.Visible : Visibility.Collapsed;
 				Point p = View.FromRelative(relativePoint);
 				corLabelX.DataContext = View.AxisX.GetLabelTextFull(p.X);
 				corLabelY.DataContext = View.AxisY.GetLabelTextFull(p.Y);
 				if (this.InfoPopupOpening != null)
 				{
-					this.InfoPopupOpening(this, new OpenPopupEventArgs(relativePoint, p, menuItemPanel));
+					this.InfoPopupOpening(this, new OpenPopupEventArgs(relativePoint, p, infoItemPanel));
 				}
 			}
 		}

@@ -27,27 +27,27 @@ namespace Calririx.CoordinateSystem2D
             string labelText = null;
             bool firstLabel = true;
             double relValue = 0;
-            foreach (var pixel in info.Labels)
+            foreach (var label in info.Labels)
             {
-                relValue = ToRelative(pixel.Value);
-                if (pixel.Size == LabelSize.Big || pixel.Size == LabelSize.Large)
+                relValue = ToRelative(label.Value);
+                if (label.Size == LabelSize.Big || label.Size == LabelSize.Large)
                 {
-                    DrawValue(relValue, pixel.Size, drawingContext);
+                    DrawValue(relValue, label.Size, drawingContext);
                     labelToRel = labelValue + (relValue - labelValue) / 2;
                     if (firstLabel)
                     {
                         labelToRel = 0;
                     }
                     ProcessPreviousLable(labelFrom, labelToRel, labelValue, labelText, labelBold, drawingContext);
-                    labelText = pixel.Text;
+                    labelText = label.Text;
                     labelValue = relValue;
                     labelFrom = labelToRel;
-                    labelBold = pixel.Size == LabelSize.Large;
+                    labelBold = label.Size == LabelSize.Large;
                     firstLabel = false;
                 }
                 else
                 {
-                    DrawValue(relValue, pixel.Size, drawingContext);
+                    DrawValue(relValue, label.Size, drawingContext);
                 }
             }
             ProcessPreviousLable(labelFrom, GetWidth(), labelValue, labelText, labelBold, drawingContext);
