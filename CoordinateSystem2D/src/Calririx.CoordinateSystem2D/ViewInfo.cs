@@ -103,15 +103,15 @@ namespace Calririx.CoordinateSystem2D
 			}
 			else
 			{
-				var animX = new ViewAnimation()
+				var animation = new ViewAnimation()
 				{
 					From = Definition,
 					To = vi,
 					Duration = TimeSpan.FromMilliseconds(500)
 				};
 				if (Animations == ViewAnimationMode.LowPerformance)
-					Timeline.SetDesiredFrameRate(animX, 5);
-				BeginAnimation(animX);
+					Timeline.SetDesiredFrameRate(animation, 5);
+				BeginAnimation(animation);
 				Definition = vi;
 			}
 		}

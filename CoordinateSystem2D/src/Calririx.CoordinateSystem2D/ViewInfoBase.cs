@@ -80,12 +80,12 @@ namespace Calririx.CoordinateSystem2D
 		{
 			if (AxisX == null || AxisY == null) return;
 			Center = TransformBack(CenterInternal);
-			Vector RightHalfOfWidth = new Vector(AreaWidthDip / (2 * ZoomX), AreaHeightDip / (2 * ZoomY));
-			Vector BottomHalfOfWidth = new Vector(AreaWidthDip / (2 * ZoomX), -AreaHeightDip / (2 * ZoomY));
-			Point topLeft = CenterInternal - BottomHalfOfWidth;
-			Point topRight = CenterInternal + RightHalfOfWidth;
-			Point bottomLeft = CenterInternal - RightHalfOfWidth;
-			Point bottomRight = CenterInternal + BottomHalfOfWidth;
+			Vector toTopRight = new Vector(AreaWidthDip / (2 * ZoomX), AreaHeightDip / (2 * ZoomY));
+			Vector toBottomRight = new Vector(AreaWidthDip / (2 * ZoomX), -AreaHeightDip / (2 * ZoomY));
+			Point topLeft = CenterInternal - toBottomRight;
+			Point topRight = CenterInternal + toTopRight;
+			Point bottomLeft = CenterInternal - toTopRight;
+			Point bottomRight = CenterInternal + toBottomRight;
 			TopLeftInternal = topLeft;
 			TopRightInternal = topRight;
 			BottomLeftInternal = bottomLeft;
