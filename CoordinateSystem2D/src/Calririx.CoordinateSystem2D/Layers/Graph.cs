@@ -237,14 +237,14 @@ namespace Calririx.CoordinateSystem2D.Layers
         /// <summary>
         /// Creates animation for thickness (value to 2*value - autoreverse, repeat)
         /// </summary>
-        DoubleAnimation CreateAnimation(double p)
+        DoubleAnimation CreateAnimation(double thickness)
         {
             DoubleAnimation animation = new DoubleAnimation();
             animation.Duration = TimeSpan.FromSeconds(1);
             animation.AutoReverse = true;
             animation.RepeatBehavior = RepeatBehavior.Forever;
-            animation.From = p;
-            animation.To = 2 * p;
+            animation.From = thickness;
+            animation.To = 2 * thickness;
             Timeline.SetDesiredFrameRate(animation, 3);
 
             return animation;
@@ -255,12 +255,12 @@ namespace Calririx.CoordinateSystem2D.Layers
             if (value < 0 || value > 1)
                 value = 1;
 
-            double p1 = high.R - low.R;
-            double p2 = high.G - low.G;
-            double p3 = high.B - low.B;
-            double p4 = high.A - low.A;
+            double deltaR = high.R - low.R;
+            double deltaG = high.G - low.G;
+            double deltaB = high.B - low.B;
+            double deltaA = high.A - low.A;
 
-            return Color.FromArgb((byte)(low.A + value * p4), (byte)(low.R + value * p1), (byte)(low.G + value * p2), (byte)(low.B + value * p3));
+            return Color.FromArgb((byte)(low.A + value * deltaA), (byte)(low.R + value * deltaR), (byte)(low.G + value * deltaG), (byte)(low.B + value * deltaB));
         }
 
         internal static double GetRelativeZ(double value, GraphDataInfo dataInfo)
@@ -279,23 +279,23 @@ namespace Calririx.CoordinateSystem2D.Layers
             return dataInfo.MinZ + value * (dataInfo.MaxZ - dataInfo.MinZ);
         }
 
-        private ZValue CalculateZ(GraphPointInternal startPoint, GraphPointInternal endPoint, double p)
+        private ZValue CalculateZ(GraphPointInternal startPoint, GraphPointInternal endPoint, double parameter)
         {
             if (Style.UseGradient)
             {
-                double pos = startPoint.Original.Pos.Z + (endPoint.Original.Pos.Z - startPoint.Original.Pos.Z) * p;
+                double absoluteZ = startPoint.Original.Pos.Z + (endPoint.Original.Pos.Z - startPoint.Original.Pos.Z) * parameter;
 
-                double z = GetRelativeZ(pos, this.DataInfo);
+                double relativeZ = GetRelativeZ(absoluteZ, this.DataInfo);
 
-                return new ZValue(pos, z, CalculateColor(Style.LowColor, Style.HighColor, z));
+                return new ZValue(absoluteZ, relativeZ, CalculateColor(Style.LowColor, Style.HighColor, relativeZ));
             }
             else
             {
-                double pos = startPoint.Original.Pos.Z;
+                double absoluteZ = startPoint.Original.Pos.Z;
 
-                double z = GetRelativeZ(pos, this.DataInfo);
+                double relativeZ = GetRelativeZ(absoluteZ, this.DataInfo);
 
-                return new ZValue(pos, z, CalculateColor(Style.LowColor, Style.HighColor, z));
+                return new ZValue(absoluteZ, relativeZ, CalculateColor(Style.LowColor, Style.HighColor, relativeZ));
             }
         }
 		

@@ -25,8 +25,8 @@ namespace Calririx.CoordinateSystem2D.Layers
 
         private Point3D TransformPoint(GraphPoint point, ViewInfoBase view, GraphDataInfo dataInfo)
         {
-            var ret = view.Transform(point.AsPoint());
-            return new Point3D(ret.X, ret.Y, Graph.GetRelativeZ(point.Pos.Z, dataInfo));
+            var transformed = view.Transform(point.AsPoint());
+            return new Point3D(transformed.X, transformed.Y, Graph.GetRelativeZ(point.Pos.Z, dataInfo));
         }
 
         public GraphPoint Original { get; set; }
