@@ -126,7 +126,7 @@ namespace Calririx.CoordinateSystem2D.Layers
 
             this.img.ToolTip = LayerHelper.CreateContent(this.tooltipTemplate, this.tooltipTemplateSelector, image, null);
 
-            var maxWidth = Math.Max(image.Width / this.maxSize, image.Height / this.maxSize);
+            var scale = Math.Max(image.Width / this.maxSize, image.Height / this.maxSize);
             var orientation = photo.Orientation;
 
             switch (orientation)
@@ -147,13 +147,13 @@ namespace Calririx.CoordinateSystem2D.Layers
 
             if (orientation == PhotoOrientation.Clockwise90 || orientation == PhotoOrientation.Clockwise270)
             {
-                this.Width = image.Height / maxWidth;
-                this.Height = image.Width / maxWidth;
+                this.Width = image.Height / scale;
+                this.Height = image.Width / scale;
             }
             else
             {
-                this.Width = image.Width / maxWidth;
-                this.Height = image.Height / maxWidth;
+                this.Width = image.Width / scale;
+                this.Height = image.Height / scale;
             }
         }
 

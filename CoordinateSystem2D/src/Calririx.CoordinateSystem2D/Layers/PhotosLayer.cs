@@ -304,11 +304,11 @@ namespace Calririx.CoordinateSystem2D.Layers
             var collectionOld = e.OldValue as INotifyCollectionChanged;
             if (collectionNew != null)
             {
-                collectionNew.CollectionChanged += layer.collectionNew_CollectionChanged;
+                collectionNew.CollectionChanged += layer.Photos_CollectionChanged;
             }
             if (collectionOld != null)
             {
-                collectionOld.CollectionChanged -= layer.collectionNew_CollectionChanged;
+                collectionOld.CollectionChanged -= layer.Photos_CollectionChanged;
             }
             
             foreach (var photo in layer.photos.Keys)
@@ -338,7 +338,7 @@ namespace Calririx.CoordinateSystem2D.Layers
             }
         }
         
-        private void collectionNew_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        private void Photos_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (e.Action == NotifyCollectionChangedAction.Reset)
             {
