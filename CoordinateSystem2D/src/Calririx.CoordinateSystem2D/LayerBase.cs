@@ -49,7 +49,7 @@ namespace Calririx.CoordinateSystem2D
 
 		#region ILayer implementation
 
-		FrameworkElement content, contextMenu, toolTip;
+		FrameworkElement content, menuContent, infoContent;
 
 		public virtual FrameworkElement Content
 		{
@@ -68,11 +68,11 @@ namespace Calririx.CoordinateSystem2D
 		{
 			get
 			{
-				return contextMenu;
+				return menuContent;
 			}
 			protected set
 			{
-				contextMenu = value;
+				menuContent = value;
 				OnPropertyChanged("MenuContent");
 			}
 		}
@@ -81,11 +81,11 @@ namespace Calririx.CoordinateSystem2D
 		{
 			get
 			{
-				return toolTip;
+				return infoContent;
 			}
 			protected set
 			{
-				toolTip = value;
+				infoContent = value;
 				OnPropertyChanged("InfoContent");
 			}
 		}
