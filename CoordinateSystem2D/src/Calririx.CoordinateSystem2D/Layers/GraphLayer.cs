@@ -26,7 +26,7 @@ namespace Calririx.CoordinateSystem2D.Layers
 
 		public object DataSource
 		{
-			get { return (object)GetValue(DataSourceProperty); }
+			get { return GetValue(DataSourceProperty); }
 			set { SetValue(DataSourceProperty, value); }
 		}
 

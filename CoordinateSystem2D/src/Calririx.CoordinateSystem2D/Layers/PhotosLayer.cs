@@ -431,7 +431,7 @@ namespace Calririx.CoordinateSystem2D.Layers
         private bool RefreshRotation(Type managerType, object sender, EventArgs e)
         {
             var photo = sender as IPhoto;
-            this.photos[photo].UpdateRotation((sender as IPhoto).Orientation);
+            this.photos[photo].UpdateRotation(photo.Orientation);
             return false;
         }
 
