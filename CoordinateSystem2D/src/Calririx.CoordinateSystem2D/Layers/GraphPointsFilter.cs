@@ -18,8 +18,7 @@ namespace Calririx.CoordinateSystem2D.Layers
         }
         double GuessDistance(GraphPoint point1, GraphPoint point2, ViewInfoBase view)
         {
-            Point3D pos = point1.Pos;
-            return System.Math.Abs(pos.X - point2.Pos.X) * view.Definition.ZoomX + System.Math.Abs(point1.Pos.Y - point2.Pos.Y) * view.Definition.ZoomY;
+            return System.Math.Abs(point1.Pos.X - point2.Pos.X) * view.Definition.ZoomX + System.Math.Abs(point1.Pos.Y - point2.Pos.Y) * view.Definition.ZoomY;
         }
         double CalculateScreenDistance(GraphPointInternal point1, GraphPointInternal point2, ViewInfoBase view)
         {

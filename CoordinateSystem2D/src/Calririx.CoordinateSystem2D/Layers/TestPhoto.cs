@@ -27,8 +27,7 @@ namespace Calririx.CoordinateSystem2D.Layers
         {
             get 
             {
-                var src = new BitmapImage(new Uri("file://c:/test/Nums/" +(currentI % 200) + ".png"));
-                return src;
+                return new BitmapImage(new Uri("file://c:/test/Nums/" +(currentI % 200) + ".png"));
             }
         }
 
