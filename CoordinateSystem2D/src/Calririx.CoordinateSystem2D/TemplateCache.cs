@@ -20,18 +20,18 @@ namespace Calririx.CoordinateSystem2D
         /// <returns>Nakopírovaný obsah šablony.</returns>
         public static DependencyObject GetContent(DataTemplate template)
         {
-            var pairs = loadedTemplates.FirstOrDefault(i => object.ReferenceEquals(i.Item1, template));
-            if (pairs != null)
-                return pairs.Item2.Clone();
+            var pair = loadedTemplates.FirstOrDefault(i => object.ReferenceEquals(i.Item1, template));
+            if (pair != null)
+                return pair.Item2.Clone();
             else
             {
                 var ret = template.LoadContent();
-                var fr = ret as Freezable;
-                if (fr != null)
+                var freezable = ret as Freezable;
+                if (freezable != null)
                 {
-                    loadedTemplates.Add(System.Tuple.Create(template, fr));
+                    loadedTemplates.Add(System.Tuple.Create(template, freezable));
                     PurgeLoadedTemplates();
-                    return fr.Clone();
+                    return freezable.Clone();
                 }
                 else
                     return ret;
