@@ -99,7 +99,7 @@ namespace Calririx.CoordinateSystem2D.Tests
             Assert.Throws<ArgumentException>(() => Labels(new CalculateStepsResult { stepBig = 10, stepMedium = 5, stepSmall = 2 }, 0, 10));
         }
 
-        // Photo.cs casts the EXIF orientation tag (274) to PhotoOrientation; the thumbnails and 003's converter rotate by these names.
+        // Photo.cs casts the EXIF orientation tag (274) to PhotoOrientation; the thumbnails and GpxExplorer's PhotoOrientationConverter rotate by these names.
         [Fact]
         public void ExifOrientationValuesCastToTheirRotations()
         {
